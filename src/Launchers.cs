@@ -1,0 +1,71 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Shows a warning marker at a lane, then fires a pooled rocket there after timeWaitIndicator.
+/// </summary>
+public class Launchers : MonoBehaviour
+{
+    public GameObject[] rockets;
+    public GameObject[] rocketPoints;
+    private int randomPoints;
+    public float speedRockets = 50;
+    public float startWaitTime = 13f;
+    public float timeDelayforGenerate = 1f;
+    public float timeWaitIndicator = 15;
+    public int no_ofGenerate = 1;
+    private GameObject randObject;
+    private float randomX; 
+    public bool isRunning;
+
+    IEnumerator GenerateRockets()
+    {
+        yield return new WaitForSeconds(startWaitTime);
+        while (true)
+        {
+            isRunning=true;
+            // Points are taken round-robin, not at random, despite the name.
+            randomPoints++;
+            if (randomPoints >= rocketPoints.Length)
+            {
+                randomPoints = 0;
+            }
+            randObject = rocketPoints[randomPoints];
+            
+            GeneratePosition();
+
+            no_ofGenerate--;
+            // Stops after no_ofGenerate rockets or when play ends. The count is never reset here.
+            if (no_ofGenerate.Equals(0) || !PlayAreaManager.gamestart)
+            {
+                isRunning=false;
+                StopCoroutine("GenerateRockets");
+            }
+            yield return new WaitForSeconds(timeDelayforGenerate);
+        }
+    }
+
+    void GeneratePosition()
+    {
+        // Integer overload: x is a whole number from -7 to 6.
+        randomX = Random.Range(-7, 7);
+        randObject.transform.localPosition=new Vector3(randomX,randObject.transform.localPosition.y,randObject.transform.localPosition.z);
+        randObject.SetActive(true);
+        Invoke("Disable_Alert", timeWaitIndicator);
+    }
+
+    void Disable_Alert()
+    {
+        randObject.SetActive(false);
+        int rand = Random.Range(0, rockets.Length);
+        // Spawns at the marker's x. randObject and randomX are shared, so a later spawn before
+        // this call moves both.
+        rockets[rand].transform.localPosition = new Vector3(randomX, 0.26f, 10);
+        rockets[rand].GetComponent<Rocket>().speed = speedRockets;
+        rockets[rand].SetActive(true);
+        // Cancels every pending Disable_Alert, so rockets queued within timeWaitIndicator of each
+        // other fire only once.
+        CancelInvoke("Disable_Alert");
+    }
+}
