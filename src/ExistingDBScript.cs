@@ -107,7 +107,7 @@ public class ExistingDBScript : MonoBehaviour
     /// Throws if the row is missing or the index exceeds the column count. A comma inside a text
     /// field shifts later columns.
     /// </summary>
-    public string GetUserInfo(int columnNo, int rowNo)
+    public string GetUserInfo(int columnNo, int rowNo = 0)
     {
         var d = ds.GetUser(rowNo);
         var l = d.ToString();

@@ -190,59 +190,70 @@ public class ObstaclePooling : MonoBehaviour
             randomNumberLists[j].constantNumber.Add(i);
         }
 
+        j++;
         for (int i = 5; i <= 8; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 9; i <= 12; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 13; i <= 17; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 18; i <= 21; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 22; i <= 26; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 27; i <= 30; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 31; i <= 34; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 35; i <= 37; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 38; i <= 41; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 42; i <= 45; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
+        j++;
         for (int i = 46; i <= 50; i++)
         {
-            randomNumberLists[++j].randomNumber.Add(i);
+            randomNumberLists[j].randomNumber.Add(i);
             randomNumberLists[j].constantNumber.Add(i);
         }
     }

@@ -373,7 +373,7 @@ public class PlayerCar : MonoBehaviour
             PlayAreaManager.instance.launchers.StopAllCoroutines();
             if(boss != null)
             {
-                if(boss.attackMode == Boss.mode.laserRay && isLaserAttack)
+                if(boss.attackMode == Boss.mode.laser && isLaserAttack)
                 {
                     isLaserAttack = false;
                     boss.checkLaser();

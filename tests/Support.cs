@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The engine stand-in is one per process, as Unity is one per app.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game through host/, in a folder of its own, as a player would.</summary>
+public static class Play
+{
+    public static string NewFolder()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    public static Host NewPlayer() { return new Host(NewFolder()); }
+
+    /// <summary>A new guest on the main screen, marketing poster closed.</summary>
+    public static Host MainScreen(string folder = null)
+    {
+        var host = new Host(folder ?? NewFolder());
+        host.Run("press StartPanel.TickClick");
+        host.Run("press StartPanel.GuestClick");
+        host.Run("press Marketing.ClosePoster");
+        return host;
+    }
+}
