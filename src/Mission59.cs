@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class Mission59 : MonoBehaviour
 {
     [Header("Mission")]
-    public int missionNo = 57;
+    public int missionNo = 59;
    
     private string message;
     [Header("ObstaclePooling")]

@@ -52,9 +52,8 @@ public class Mission6 : MonoBehaviour
                 // PowerUpItem was started on obstaclePooling, so this call does not stop it.
                 StopAllCoroutines();
                 PlayAreaManager.instance.launchers.gameObject.SetActive(false);
-                // The counter is set to 5 before the boost time is computed. So boostTimer is
-                // always 50 − 5 = 45, however much time was used, and 5 s remain on the timer.
-                PlayAreaManager.instance.playMenu.timerCounter = 5f;
+                // The timer runs five times faster, and the boost lasts the time already used.
+                PlayAreaManager.instance.playMenu.timerSpeed = 5f;
                 PlayAreaManager.instance.car.boostTimer = targetTime - PlayAreaManager.instance.playMenu.timerCounter; 
                 PlayAreaManager.instance.car.BoostCar();
             }

@@ -17,6 +17,24 @@ public static class Play
 
     public static Host NewPlayer() { return new Host(NewFolder()); }
 
+    /// <summary>A guest with every mission unlocked plays mission n from the map, past the countdown.</summary>
+    public static Host Mission(int n)
+    {
+        var host = new Host(NewFolder());
+        ExistingDBScript.Instance.ds.UpdateMission(1, 1, 60);
+        host.Run("press StartPanel.TickClick");
+        host.Run("press StartPanel.GuestClick");
+        host.Run("press Marketing.ClosePoster");
+        host.Run("tap Map");
+        host.Run("press SelectMission.SelectLevel " + n);
+        host.Run("wait 3");
+        host.Run("press SelectMission.StartMission");
+        host.Run("wait 1.2");
+        host.Run("wait 6");
+        Assert.True(PlayAreaManager.gamestart, "mission " + n + " started");
+        return host;
+    }
+
     /// <summary>A new guest on the main screen, marketing poster closed.</summary>
     public static Host MainScreen(string folder = null)
     {

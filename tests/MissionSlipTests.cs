@@ -1,0 +1,28 @@
+using Xunit;
+
+public class MissionSlipTests
+{
+    [Fact]
+    public void Mission6EarlyTargetSpeedsTheClockAndBoostsForTheTimeUsed()
+    {
+        var host = Play.Mission(6);
+        var menu = PlayAreaManager.instance.playMenu;
+        host.Wait(10);
+        float used = 50 - menu.timerCounter;
+        PlayAreaManager.instance.car.totalCoins = 499;
+        host.Run("touch Coin");
+
+        Assert.Equal(5f, menu.timerSpeed);
+        Assert.InRange(PlayAreaManager.instance.car.boostTimer, used - 0.2f, used + 0.2f);
+        float before = menu.timerCounter;
+        host.Wait(1);
+        Assert.InRange(before - menu.timerCounter, 4.5f, 5.5f);
+    }
+
+    [Fact]
+    public void Mission59ReadsItsOwnMessage()
+    {
+        // The scene's value is the default one: mission 59 reads row 59.
+        Assert.Equal(59, new Mission59().missionNo);
+    }
+}
