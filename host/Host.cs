@@ -18,7 +18,7 @@ public class Host
 
     static readonly string[] Panels =
     {
-        "HeaderPanel", "ShopPanel", "GoldPanel", "CoinPanel", "FuelPanel", "TrucksPanel", "RewardPanel", "DailyMission",
+        "HeaderPanel", "GoldPanel", "CoinPanel", "FuelPanel", "TrucksPanel", "RewardPanel", "DailyMission",
         "SettingPanel", "FBFriendsPanel", "ExitPanel", "FreeCoins", "SelectMission", "RateUS", "StartPanel",
         "PlayMenuPanel", "PausePanel", "SurvivePanel", "CompletePanel", "FailedPanel", "UtilityMessagePanel",
     };

@@ -73,6 +73,12 @@ public static class Scenes
         ["GoogleMobileAdsDemoScript.storePageURL"] = (w, c, i) => "https://store.example/apps/this-game",
         ["GoogleMobileAdsDemoScript.developerPageURL"] = (w, c, i) => "https://store.example/developer",
         ["MainBaseManager.moreGamesLink"] = (w, c, i) => new[] { "https://store.example/apps/game-1", "https://store.example/apps/game-2", "https://store.example/apps/game-3" },
+        ["HeaderPanel.titleTxt"] = (w, c, i) =>
+        {
+            var title = Wiring.Child<Text>(c.transform, "titleTxt");
+            title.text = "Home Base";
+            return title;
+        },
         ["HeaderPanel.backShopObj"] = (w, c, i) => Wiring.Child(c, "backShopObj", false),
         ["HeaderPanel.backMissionObj"] = (w, c, i) => Wiring.Child(c, "backMissionObj", false),
         ["SettingPanel.creditObj"] = (w, c, i) => Wiring.Child(c, "creditObj", false),

@@ -94,7 +94,7 @@ public class StartPanel : MonoBehaviour
 		{
 			if (Application.internetReachability == NetworkReachability.NotReachable)
 			{ 
-				MainBaseManager.instance.messagePanel.OpenAlert("No Internet Connection !"); 
+				messagePanel.OpenAlert("No Internet Connection !"); 
 			}
 			else
 			{

@@ -91,11 +91,7 @@ namespace UnityEngine
         public static readonly List<string> openedURLs = new List<string>();
         public static bool quitRequested;
 
-        public static void OpenURL(string url)
-        {
-            openedURLs.Add(url);
-            Console.WriteLine("[open url] " + url);
-        }
+        public static void OpenURL(string url) { openedURLs.Add(url); }
         public static void Quit() { quitRequested = true; }
     }
 
