@@ -190,8 +190,7 @@ public class CoinPanel : MonoBehaviour
 		{
 			if (getGolds() >= goldValue[coinItem - 1])
 			{
-				// Item 8 takes its amount from slot 6 (coinItem - 2) and its price from slot 7.
-				SuccessfullPurchaseCoin(earnCoins[coinItem - 2], goldValue[coinItem - 1]);
+				SuccessfullPurchaseCoin(earnCoins[coinItem - 1], goldValue[coinItem - 1]);
 			}
 			else
 			{
