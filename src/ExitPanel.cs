@@ -14,6 +14,7 @@ public class ExitPanel : MonoBehaviour {
 	/// </summary>
 	public void GetRandomTextures(){
 		texNo = PlayerPrefs.GetInt ("RandomTexture");
+		randomTex.Clear ();
 		for (int i = 0; i < MainBaseManager.instance.posterTexture.Length; i++) {
 			if (i != texNo)
 				randomTex.Add (i);

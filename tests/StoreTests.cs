@@ -62,7 +62,7 @@ public class StoreTests
     public void CoinsCostGoldAndTheDoubleOfferIsSoldOnce()
     {
         var host = Play.MainScreen();
-        Db.challengeNo[0] = 6;
+        Play.Challenges(6, 1, 2);
         host.Run("press HeaderPanel.CoinPlusClick");
         Assert.Contains("coinTxt: 200 | goldTxt: 5", host.Run("press CoinPanel.coinPurchaseClick 1"));
         Assert.Equal(5, Db.challenge_1);

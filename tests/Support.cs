@@ -20,11 +20,7 @@ public static class Play
     /// <summary>A guest with every mission unlocked plays mission n from the map, past the countdown.</summary>
     public static Host Mission(int n)
     {
-        var host = new Host(NewFolder());
-        ExistingDBScript.Instance.ds.UpdateMission(1, 1, 60);
-        host.Run("press StartPanel.TickClick");
-        host.Run("press StartPanel.GuestClick");
-        host.Run("press Marketing.ClosePoster");
+        var host = MainScreen(null, 60);
         host.Run("tap Map");
         host.Run("press SelectMission.SelectLevel " + n);
         host.Run("wait 3");
@@ -35,10 +31,18 @@ public static class Play
         return host;
     }
 
+    /// <summary>Which challenge each of the three daily slots counts.</summary>
+    public static void Challenges(params int[] ids)
+    {
+        ExistingDBScript.Instance.challengeNo.Clear();
+        ExistingDBScript.Instance.challengeNo.AddRange(ids);
+    }
+
     /// <summary>A new guest on the main screen, marketing poster closed.</summary>
-    public static Host MainScreen(string folder = null)
+    public static Host MainScreen(string folder = null, int unlocked = 1)
     {
         var host = new Host(folder ?? NewFolder());
+        ExistingDBScript.Instance.ds.UpdateMission(1, 1, unlocked);
         host.Run("press StartPanel.TickClick");
         host.Run("press StartPanel.GuestClick");
         host.Run("press Marketing.ClosePoster");

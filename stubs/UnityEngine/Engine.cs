@@ -51,6 +51,7 @@ namespace UnityEngine
             Input.EndFrame();
             Resources.Clear();
             Debug.exceptions.Clear();
+            SceneManagement.SceneManager.Reset();
             Application.openedURLs.Clear();
             Application.quitRequested = false;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

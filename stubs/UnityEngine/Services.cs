@@ -313,6 +313,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Raised after a new scene's objects have woken, before their Start.</summary>
         public static event Action<Scene, LoadSceneMode> sceneLoaded = delegate { };
         internal static void Loaded() { sceneLoaded(GetActiveScene(), LoadSceneMode.Single); }
+        internal static void Reset() { sceneLoaded = delegate { }; }
         public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene, buildIndex = Engine.SceneIndex(Engine.ActiveScene) }; }
         /// <summary>The scene changes at the end of the frame.</summary>
         public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName); }
