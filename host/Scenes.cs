@@ -47,6 +47,7 @@ public static class Scenes
     /// <summary>Power-up slots as the missions index them (5 is the fuel tank).</summary>
     static readonly string[] PowerUps = { "Nitro", "MagnetPower", "Nitro", "Shield", "Pumpkin", "FuelTank", "Diamond", "Diamond", "Diamond", "Heart", "Heart", "Heart" };
 
+    /// <summary>Leaves the field as the script declares it.</summary>
     static object Skip(Wiring w, Component c, int i) { return null; }
 
     static GameObject Effect(string name)
@@ -168,9 +169,9 @@ public static class Scenes
         ["PlayerCar.rocketAttack"] = (w, c, i) =>
         {
             var rocket = Wiring.Child(c, "PlayerRocket", false);
-            Trigger(rocket, null).contactRadius = 2;
+            Trigger(rocket, null).contactRadius = 3;
             var script = rocket.AddComponent<PlayerRocket>();
-            script.speed = 200;
+            script.speed = 100;
             script.blast = Effect("RocketBlast");
             return rocket;
         },
@@ -276,7 +277,7 @@ public static class Scenes
         return Engine.MakeAsset(() =>
         {
             var go = new GameObject("Boss") { tag = "Boss" };
-            Trigger(go, "Boss").contactRadius = 4;
+            Trigger(go, "Boss").contactRadius = 5;
             go.AddComponent<Rigidbody>();
             var boss = go.AddComponent<Boss>();
             new Wiring(Makers, Sizes).Wire(boss);

@@ -103,7 +103,8 @@ public class Wiring
             var key = c.GetType().Name + "." + f.Name;
             if (makers.TryGetValue(key, out var make))
             {
-                f.SetValue(c, make(this, c, 0));
+                var made = make(this, c, 0);
+                if (made != null) f.SetValue(c, made);
                 continue;
             }
             var value = f.GetValue(c);

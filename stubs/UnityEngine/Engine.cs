@@ -35,9 +35,10 @@ namespace UnityEngine
         /// <summary>Objects made inside build are prefabs: outside every scene, with no life cycle.</summary>
         public static GameObject MakeAsset(Func<GameObject> build)
         {
+            bool outer = makingAssets;
             makingAssets = true;
             try { return build(); }
-            finally { makingAssets = false; }
+            finally { makingAssets = outer; }
         }
 
         /// <summary>Ends the running game: every object goes, as when the app is closed.</summary>
@@ -72,7 +73,7 @@ namespace UnityEngine
             pendingScene = null;
             int index = SceneIndex(name);
             if (index < 0) throw new ArgumentException("Scene '" + name + "' is not in the build");
-            foreach (var c in all.Where(c => c is Transform && c.transform.parent == null && c.gameObject.scene == ActiveScene).ToList())
+            foreach (var c in all.Where(c => c is Transform && c.transform.parent == null && c.gameObject.scene != null && c.gameObject.scene == ActiveScene).ToList())
                 DestroyNow(c.gameObject);
             coroutines.RemoveAll(c => c.owner.destroyed);
             invokes.RemoveAll(i => i.owner.destroyed);
