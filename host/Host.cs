@@ -61,7 +61,7 @@ public class Host
         return Engine.LiveComponents().OfType<T>().OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
     }
 
-    GameObject FindObject(string tagOrName)
+    public GameObject FindObject(string tagOrName)
     {
         var car = PlayerCar.instance;
         return Engine.LiveComponents().OfType<Collider>()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class DatabaseTests
+public class DatabaseTests : GameTest
 {
     [Fact]
     public void NewPlayerReadsTheShippedRowAndSavesBackToRowZero()

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class MainScreenTests
+public class MainScreenTests : GameTest
 {
     static ExistingDBScript Db { get { return ExistingDBScript.Instance; } }
     static MainBaseManager Main { get { return MainBaseManager.instance; } }

@@ -1,6 +1,6 @@
 using Xunit;
 
-public class MissionSlipTests
+public class MissionSlipTests : GameTest
 {
     [Fact]
     public void Mission6EarlyTargetSpeedsTheClockAndBoostsForTheTimeUsed()

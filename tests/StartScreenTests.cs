@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class StartScreenTests
+public class StartScreenTests : GameTest
 {
     const string Agreement = "Please Accept the Agreement and Privacy Policy !";
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class StoreTests
+public class StoreTests : GameTest
 {
     static ExistingDBScript Db { get { return ExistingDBScript.Instance; } }
     static ShopPanel Shop { get { return MainBaseManager.instance.shopPanel; } }

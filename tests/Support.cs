@@ -5,6 +5,12 @@ using Xunit;
 // The engine stand-in is one per process, as Unity is one per app.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+/// <summary>A test fails when a script threw along the way, as Unity's console would show.</summary>
+public abstract class GameTest : IDisposable
+{
+    public void Dispose() { Assert.Empty(UnityEngine.Debug.exceptions); }
+}
+
 /// <summary>Starts the game through host/, in a folder of its own, as a player would.</summary>
 public static class Play
 {
@@ -29,6 +35,22 @@ public static class Play
         host.Run("wait 6");
         Assert.True(PlayAreaManager.gamestart, "mission " + n + " started");
         return host;
+    }
+
+    /// <summary>Lets the game run until the condition holds, at most the given seconds.</summary>
+    public static void WaitUntil(Host host, Func<bool> condition, float seconds, string what)
+    {
+        for (float t = 0; t < seconds && !condition(); t += host.frameSeconds) host.Frame();
+        Assert.True(condition(), what);
+    }
+
+    /// <summary>Waits for a pick-up with this tag to be placed, then drives into it.</summary>
+    public static string Collect(Host host, string tag)
+    {
+        WaitUntil(host, () => host.FindObject(tag) != null, 30, tag + " placed");
+        string screen = host.Run("touch " + tag);
+        host.Wait(1.1f);
+        return screen;
     }
 
     /// <summary>Which challenge each of the three daily slots counts.</summary>
