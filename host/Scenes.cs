@@ -74,6 +74,7 @@ public static class Scenes
         ["GoogleMobileAdsDemoScript.storePageURL"] = (w, c, i) => "https://store.example/apps/this-game",
         ["GoogleMobileAdsDemoScript.developerPageURL"] = (w, c, i) => "https://store.example/developer",
         ["MainBaseManager.moreGamesLink"] = (w, c, i) => new[] { "https://store.example/apps/game-1", "https://store.example/apps/game-2", "https://store.example/apps/game-3" },
+        ["SurvivePanel.timerCounter"] = (w, c, i) => 11f,
         ["HeaderPanel.titleTxt"] = (w, c, i) =>
         {
             var title = Wiring.Child<Text>(c.transform, "titleTxt");

@@ -56,8 +56,10 @@ public static class Play
     /// <summary>Which challenge each of the three daily slots counts.</summary>
     public static void Challenges(params int[] ids)
     {
-        ExistingDBScript.Instance.challengeNo.Clear();
-        ExistingDBScript.Instance.challengeNo.AddRange(ids);
+        var db = ExistingDBScript.Instance;
+        db.challengeNo.Clear();
+        db.challengeNo.AddRange(ids);
+        db.challenge_1 = db.challenge_2 = db.challenge_3 = 0;
     }
 
     /// <summary>A new guest on the main screen, marketing poster closed.</summary>
