@@ -246,14 +246,11 @@ public static class Scenes
         block.AddComponent<BoxCollider>();
         Breakable(block.transform);
         CoinsObject(group.transform);
-        if (i % 4 == 0)
-        {
-            Wiring.Child(group.transform, "Wall").AddComponent<BoxCollider>().tag = "Wall";
-            var bomb = Wiring.Child(group.transform, "Bomb");
-            bomb.tag = "Bomb";
-            bomb.AddComponent<BoxCollider>();
-            Breakable(bomb.transform);
-        }
+        Wiring.Child(group.transform, "Wall").AddComponent<BoxCollider>().tag = "Wall";
+        var bomb = Wiring.Child(group.transform, "Bomb");
+        bomb.tag = "Bomb";
+        bomb.AddComponent<BoxCollider>();
+        Breakable(bomb.transform);
         return group;
     }
 

@@ -69,7 +69,7 @@ public class SurvivePanel : MonoBehaviour {
         PlayAreaManager.instance.ClickSound();
         if (Application.internetReachability.Equals(NetworkReachability.NotReachable))
         {
-            MainBaseManager.instance.messagePanel.OpenAlert("No Internet Connection !");
+            PlayAreaManager.instance.messagePanel.OpenAlert("No Internet Connection !");
         }
         else
         {

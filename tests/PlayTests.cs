@@ -1,0 +1,122 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PlayTests : GameTest
+{
+    static PlayAreaManager Area { get { return PlayAreaManager.instance; } }
+    static ExistingDBScript Db { get { return ExistingDBScript.Instance; } }
+
+    [Fact]
+    public void PickUpsCountOnTheHud()
+    {
+        var host = Play.Mission(3);
+        Assert.Contains("earnCoinText: 1", host.Run("touch Coin"));
+        Assert.Contains("earnFuelTankText: 2", Play.Collect(host, "FuelTank"));
+        Assert.True(Area.obstaclePooling.powerUpObjects[5].activeSelf == false);
+        Play.WaitUntil(host, () => Area.obstaclePooling.powerUpObjects[5].activeSelf, 12, "next fuel tank placed");
+
+        Play.Collect(host, "MagnetPower");
+        Assert.True(Area.car.magnet.activeSelf);
+        host.Run("touch Coin");
+        Assert.Equal(2, Area.car.totalCoins);
+        Play.WaitUntil(host, () => !Area.car.magnet.activeSelf, 10, "magnet runs out");
+        Assert.Equal(Area.car.transform, Area.car.magnet.transform.parent);
+    }
+
+    [Fact]
+    public void MagnetPullsCoinsItMeets()
+    {
+        var host = Play.Mission(3);
+        Play.Collect(host, "MagnetPower");
+        var coin = host.FindObject("Coin");
+        Physics.Contact(Area.car.magnet.GetComponent<Collider>(), coin.GetComponent<Collider>());
+        Assert.Equal(Area.car.magnet.transform, coin.transform.parent.parent);
+        Assert.Equal(Area.car.magnet.GetComponent<Magnet>().target, coin.GetComponentInParent<Coins>().target);
+    }
+
+    [Fact]
+    public void NitroBoostsWithoutCrashesThenBlinks()
+    {
+        var host = Play.Mission(4);
+        float force = Area.solidController.EngineForce;
+        Play.Collect(host, "Nitro");
+        Assert.True(Area.car.booster.activeSelf);
+        Assert.Equal(force + Area.car.boostForce, Area.solidController.EngineForce);
+        host.Run("touch Obstacle");
+        Assert.False(Area.car.rb.isKinematic);
+        host.Wait(Area.car.boostTimer + 1);
+        Assert.False(Area.car.booster.activeSelf);
+        Assert.Equal(force, Area.solidController.EngineForce);
+        Assert.Equal(Area.car.transparentMat, Area.car.meshRenderers[0].material);
+        host.Wait(5);
+        Assert.Equal(0, Area.car.gameObject.layer);
+        host.Run("touch Obstacle");
+        Assert.True(Area.car.rb.isKinematic);
+    }
+
+    [Fact]
+    public void LaunchersWarnThenFireDownThatLane()
+    {
+        var host = Play.Mission(11);
+        var launchers = Area.launchers;
+        Play.WaitUntil(host, () => launchers.rocketPoints.Any(p => p.activeSelf), 20, "warning marker");
+        var marker = launchers.rocketPoints.First(p => p.activeSelf);
+        float x = marker.transform.localPosition.x;
+        Play.WaitUntil(host, () => launchers.rockets.Any(r => r.activeSelf), launchers.timeWaitIndicator + 1, "rocket fired");
+        var rocket = launchers.rockets.First(r => r.activeSelf);
+        Assert.False(marker.activeSelf);
+        Assert.Equal(x, rocket.transform.localPosition.x);
+        float z = rocket.transform.localPosition.z;
+        host.Wait(1);
+        Assert.Equal(z - launchers.speedRockets, rocket.transform.localPosition.z, 0);
+        host.Run("touch Rocket");
+        Assert.True(rocket.GetComponentInChildren<MeshSplit>().isSplit);
+        host.Wait(2.1f);
+        Assert.False(rocket.activeSelf);
+    }
+
+    [Fact]
+    public void CrashOffersASecondChanceForCoinsOrAVideo()
+    {
+        var host = Play.Mission(1);
+        host.Run("touch Obstacle");
+        Assert.True(Area.car.rb.isKinematic);
+        Assert.DoesNotContain("[SurvivePanel]", host.Run("wait 1"));
+        Assert.Contains("[SurvivePanel]", host.Run("wait 1.1"));
+        Assert.Contains("timerTxt: 10", host.Run("wait 0.5"));
+
+        string screen = host.Run("press SurvivePanel.Survive_Coin");
+        Assert.DoesNotContain("[SurvivePanel]", screen);
+        Assert.Equal((50, 2), (Db.totalCoins, Area.survivePanel.totalSurvival));
+        Assert.False(Area.car.rb.isKinematic);
+        Assert.True(PlayAreaManager.gamestart);
+
+        host.Wait(5);
+        host.Run("touch Wall");
+        host.Wait(2.1f);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Assert.Contains("No Internet Connection !", host.Run("press SurvivePanel.Survive_Video"));
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        host.Run("press SurvivePanel.Survive_Video");
+        Assert.Equal(1, Area.survivePanel.totalSurvival);
+        host.Wait(5);
+        Db.totalCoins = 20;
+        host.Run("touch Bomb");
+        host.Wait(2.1f);
+        Assert.Contains("You dont have enough Coins to Continue !", host.Run("press SurvivePanel.Survive_Coin"));
+        Play.WaitUntil(host, () => host.IsOpen(Area.failedPanel), 12, "countdown runs out");
+        Assert.False(Area.survivePanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void NoSurvivalsLeftFailsStraightAway()
+    {
+        var host = Play.Mission(1);
+        Area.survivePanel.totalSurvival = 0;
+        host.Run("touch Obstacle");
+        host.Wait(2.1f);
+        Assert.True(host.IsOpen(Area.failedPanel));
+        Assert.False(Area.survivePanel.gameObject.activeSelf);
+    }
+}
