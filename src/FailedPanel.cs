@@ -113,17 +113,17 @@ public class FailedPanel : MonoBehaviour
         if (ExistingDBScript.Instance.totalCoins >= 100)
         {
             coinAnim.Play();
+            if (PlayerPrefs.GetInt("Mission") < 60)
+            {
+                PlayerPrefs.SetInt("Mission", PlayerPrefs.GetInt("Mission") + 1);
+            }
+
             int levelNo1 = int.Parse(ExistingDBScript.Instance.GetCompletedMissions(2, 1));
             if (levelNo1 < 60 && (levelNo1 < PlayerPrefs.GetInt("Mission")))
             {
                 levelNo1 += 1;
             }
             ExistingDBScript.Instance.ds.UpdateMission(1, 1, levelNo1);
-
-            if (PlayerPrefs.GetInt("Mission") < 60)
-            {
-                PlayerPrefs.SetInt("Mission", PlayerPrefs.GetInt("Mission") + 1);
-            }
 
             ExistingDBScript.Instance.totalCoins -= 100;
             ExistingDBScript.Instance.UpdateUserData();
