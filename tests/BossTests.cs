@@ -4,7 +4,6 @@ using Xunit;
 
 public class BossTests : GameTest
 {
-    static PlayAreaManager Area { get { return PlayAreaManager.instance; } }
 
     [Theory]
     [InlineData(10)]
@@ -54,8 +53,7 @@ public class BossTests : GameTest
         host.Run("touch BigLaser");
         Assert.Equal(laser + 1, boss.laserNo);
         Assert.False(boss.bigLaser.Any(l => l.isRunning));
-        string screen = host.Run("wait 2.1");
-        Assert.True(screen.Contains("[SurvivePanel]"), screen);
+        Assert.Contains("[SurvivePanel]", host.Run("wait 2.1"));
     }
 
     [Fact]

@@ -4,7 +4,6 @@ using Xunit;
 
 public class HelperTests : GameTest
 {
-    static PlayAreaManager Area { get { return PlayAreaManager.instance; } }
 
     [Fact]
     public void ButtonScaleFollowsTheNarrowerSide()

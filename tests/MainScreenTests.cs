@@ -6,8 +6,6 @@ using Xunit;
 
 public class MainScreenTests : GameTest
 {
-    static ExistingDBScript Db { get { return ExistingDBScript.Instance; } }
-    static MainBaseManager Main { get { return MainBaseManager.instance; } }
 
     [Fact]
     public void DailyChallengesAreChosenOnceADayCountedAndClaimedOnce()
@@ -151,11 +149,7 @@ public class MainScreenTests : GameTest
 
     static string PlayMissionOneAndGoHome(Host host)
     {
-        host.Run("tap Map");
-        host.Run("press SelectMission.SelectLevel 1");
-        host.Run("wait 2");
-        host.Run("press SelectMission.StartMission");
-        host.Run("wait 2");
+        Play.StartFromMap(host, 1);
         return host.Run("press PausePanel.HomeClick");
     }
 
@@ -222,7 +216,7 @@ public class MainScreenTests : GameTest
         Play.Challenges(1, 2, 5);
         host.Run("press SelectMission.SelectLevel 31");
         host.Run("press SelectMission.StartMission");
-        Assert.Equal(8, Db.GetUserInfo(4) == "8" ? 8 : -1);
+        Assert.Equal("8", Db.GetUserInfo(4));
         Assert.Equal(4, Db.challenge_3);
         Assert.Contains("scene: Port", host.Run("wait 1.5"));
 
@@ -231,8 +225,7 @@ public class MainScreenTests : GameTest
         host.Run("press RateUS.RateUSLater");
         host.Run("tap Map");
         host.Run("press SelectMission.SelectLevel 2");
-        string screen = host.Run("press SelectMission.StartMission");
-        Assert.True(screen.Contains("You dont have enough Fuel Tanks to Play !"), screen);
+        Assert.Contains("You dont have enough Fuel Tanks to Play !", host.Run("press SelectMission.StartMission"));
         Assert.Contains("scene: Main_Screen", host.Run("wait 1.5"));
     }
 

@@ -5,18 +5,13 @@ using Xunit;
 
 public class MissionTests : GameTest
 {
-    static PlayAreaManager Area { get { return PlayAreaManager.instance; } }
 
     [Fact]
     public void MissionStartsWithItsTruckMessageAndCountdown()
     {
         var host = Play.MainScreen(null, 60);
         Play.Challenges(12, 1, 2);
-        host.Run("tap Map");
-        host.Run("press SelectMission.SelectLevel 12");
-        host.Run("wait 2");
-        host.Run("press SelectMission.StartMission");
-        string screen = host.Run("wait 1.2");
+        string screen = Play.StartFromMap(host, 12);
         Assert.Contains("missionTxt: " + ExistingDBScript.Instance.GetMissionInfo(1, 12), screen);
         Assert.Equal("PlayerCar1", Area.car.name);
         Assert.True(Area.Missions[11].activeSelf && Area.Missions.Count(m => m.activeSelf) == 1);

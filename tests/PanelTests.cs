@@ -5,8 +5,6 @@ using Xunit;
 
 public class PanelTests : GameTest
 {
-    static PlayAreaManager Area { get { return PlayAreaManager.instance; } }
-    static ExistingDBScript Db { get { return ExistingDBScript.Instance; } }
 
     static string DriveToTheEnd(Host host)
     {
@@ -117,11 +115,7 @@ public class PanelTests : GameTest
     public void SkippingRaisesTheUnlockRecord()
     {
         var host = Play.MainScreen();
-        host.Run("tap Map");
-        host.Run("press SelectMission.SelectLevel 1");
-        host.Run("wait 2");
-        host.Run("press SelectMission.StartMission");
-        host.Run("wait 2");
+        Play.StartFromMap(host, 1);
         Area.failedPanel.FailedMission();
         host.Run("press FailedPanel.NextMission");
         Assert.Equal("2", Db.GetCompletedMissions(2, 1));

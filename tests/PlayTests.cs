@@ -4,8 +4,6 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-    static PlayAreaManager Area { get { return PlayAreaManager.instance; } }
-    static ExistingDBScript Db { get { return ExistingDBScript.Instance; } }
 
     [Fact]
     public void PickUpsCountOnTheHud()

@@ -3,7 +3,6 @@ using Xunit;
 
 public class StoreTests : GameTest
 {
-    static ExistingDBScript Db { get { return ExistingDBScript.Instance; } }
     static ShopPanel Shop { get { return MainBaseManager.instance.shopPanel; } }
 
     [Fact]

@@ -8,6 +8,10 @@ using Xunit;
 /// <summary>A test fails when a script threw along the way, as Unity's console would show.</summary>
 public abstract class GameTest : IDisposable
 {
+    protected static ExistingDBScript Db { get { return ExistingDBScript.Instance; } }
+    protected static MainBaseManager Main { get { return MainBaseManager.instance; } }
+    protected static PlayAreaManager Area { get { return PlayAreaManager.instance; } }
+
     public void Dispose() { Assert.Empty(UnityEngine.Debug.exceptions); }
 }
 
@@ -23,15 +27,21 @@ public static class Play
 
     public static Host NewPlayer() { return new Host(NewFolder()); }
 
-    /// <summary>A guest with every mission unlocked plays mission n from the map, past the countdown.</summary>
-    public static Host Mission(int n)
+    /// <summary>From the main screen: the map, mission n, its goal typed out, Start, into the play scene.</summary>
+    public static string StartFromMap(Host host, int n)
     {
-        var host = MainScreen(null, 60);
         host.Run("tap Map");
         host.Run("press SelectMission.SelectLevel " + n);
         host.Run("wait 3");
         host.Run("press SelectMission.StartMission");
-        host.Run("wait 1.2");
+        return host.Run("wait 1.2");
+    }
+
+    /// <summary>A guest with every mission unlocked plays mission n from the map, past the countdown.</summary>
+    public static Host Mission(int n)
+    {
+        var host = MainScreen(null, 60);
+        StartFromMap(host, n);
         host.Run("wait 6");
         Assert.True(PlayAreaManager.gamestart, "mission " + n + " started");
         return host;
