@@ -31,6 +31,8 @@ public class MissionTests : GameTest
         var ahead = Area.obstaclePooling.Obstacle.Where(o => o.activeSelf).ToList();
         Assert.True(ahead.Count >= 3 && ahead.All(o => o.transform.position.z > 80));
         Assert.False(Area.coinPooling.gameObject.activeSelf);
+        Assert.Equal(new[] { 5, 6, 7, 8 }, Area.obstaclePooling.randomNumberLists[1].constantNumber);
+        Assert.Equal(new[] { 46, 47, 48, 49, 50 }, Area.obstaclePooling.randomNumberLists[11].constantNumber);
     }
 
     [Theory]

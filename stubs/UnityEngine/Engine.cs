@@ -27,7 +27,6 @@ namespace UnityEngine
 
         /// <summary>Registers a scene builder; the order of registration is the build order.</summary>
         public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
-        public static IEnumerable<string> SceneNames { get { return scenes.Select(s => s.Key); } }
         public static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
         internal static string SceneName(int index) { return scenes[index].Key; }
         internal static void RequestLoad(string name) { pendingScene = name; }
@@ -79,7 +78,7 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.owner.destroyed);
             ActiveScene = name;
             Defer(scenes[index].Value);
-            ProcessDestroys(true);
+            ProcessDestroys();
             SceneManagement.SceneManager.Loaded();
         }
 
@@ -194,7 +193,6 @@ namespace UnityEngine
             Frame++;
             Time.Advance(dt);
             GUI.labels.Clear();
-            var started = new HashSet<Component>();
             foreach (var c in Running().Where(c => !c.started).ToList())
             {
                 c.started = true;
@@ -207,7 +205,7 @@ namespace UnityEngine
             RunCoroutines();
             foreach (var c in Running().ToList()) if (IsRunning(c)) Send(c, "LateUpdate");
             foreach (var c in Running().ToList()) if (IsRunning(c)) Send(c, "OnGUI");
-            ProcessDestroys(false);
+            ProcessDestroys();
             Input.EndFrame();
             if (pendingScene != null) LoadPending();
         }
@@ -273,7 +271,7 @@ namespace UnityEngine
 
         internal static void Destroy(Object o, float delay) { destroys.Add((o, Time.time + delay)); }
 
-        static void ProcessDestroys(bool onlyImmediate)
+        static void ProcessDestroys()
         {
             foreach (var d in destroys.Where(d => d.at <= Time.time).ToList())
             {

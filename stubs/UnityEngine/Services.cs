@@ -16,7 +16,7 @@ namespace UnityEngine
     public class SerializeField : Attribute { }
 
     public enum HideFlags { None, DontSave = 52 }
-    public enum KeyCode { None, Escape, R, T, Space, LeftArrow, RightArrow }
+    public enum KeyCode { None, Escape, R, T }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum TextAnchor { MiddleCenter }
     public enum ForceMode { Force }
