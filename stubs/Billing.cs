@@ -16,7 +16,6 @@ public class GooglePurchaseTemplate { public string SKU; }
 
 public class GoogleProductTemplate
 {
-    public string SKU;
     public string LocalizedPrice;
 }
 

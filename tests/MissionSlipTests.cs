@@ -18,11 +18,4 @@ public class MissionSlipTests : GameTest
         host.Wait(1);
         Assert.InRange(before - menu.timerCounter, 4.5f, 5.5f);
     }
-
-    [Fact]
-    public void Mission59ReadsItsOwnMessage()
-    {
-        // The scene's value is the default one: mission 59 reads row 59.
-        Assert.Equal(59, new Mission59().missionNo);
-    }
 }

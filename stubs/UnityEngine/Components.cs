@@ -17,7 +17,6 @@ namespace UnityEngine
     {
         public Dictionary<string, AnimationState> clips = new Dictionary<string, AnimationState>();
         public string defaultClip;
-        public string lastPlayed;
 
         public AnimationState this[string name]
         {
@@ -33,11 +32,9 @@ namespace UnityEngine
             this[name].endState = endState;
             if (defaultClip == null) defaultClip = name;
         }
-        public bool isPlaying { get { return false; } }
         /// <summary>Playing a clip applies its end state at once (backwards: nothing to apply).</summary>
         public bool Play(string name)
         {
-            lastPlayed = name;
             var s = this[name];
             if (s.speed >= 0 && s.endState != null) s.endState(transform);
             return true;
@@ -82,9 +79,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public class Renderer : Component
@@ -133,14 +128,13 @@ namespace UnityEngine
     }
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(); }
     }
 }
 
 namespace UnityEngine.UI
 {
-    public class Graphic : MonoBehaviour { public Color color = new Color(1, 1, 1, 1); }
+    public class Graphic : MonoBehaviour { }
     public class Text : Graphic { public string text = ""; }
     public class Image : Graphic
     {

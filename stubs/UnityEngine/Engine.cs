@@ -367,7 +367,7 @@ namespace UnityEngine
             if (from is RectTransform a && to is RectTransform b)
             {
                 b.pivot = a.pivot; b.sizeDelta = a.sizeDelta; b.anchoredPosition = a.anchoredPosition;
-                b.offsetMin = a.offsetMin; b.offsetMax = a.offsetMax;
+                b.offsetMin = a.offsetMin;
             }
         }
 
