@@ -23,10 +23,12 @@ public class Host
         "PlayMenuPanel", "PausePanel", "SurvivePanel", "CompletePanel", "FailedPanel", "UtilityMessagePanel",
     };
 
-    /// <summary>Starts the game as a fresh process would, keeping its files in dataPath.</summary>
-    public Host(string dataPath)
+    /// <summary>Starts the game as a fresh process would, keeping its files in dataPath, on a device
+    /// that is online or not.</summary>
+    public Host(string dataPath, bool offline = false)
     {
         Engine.Reset();
+        if (offline) Application.internetReachability = NetworkReachability.NotReachable;
         Application.persistentDataPath = dataPath;
         Directory.CreateDirectory(dataPath);
         PlayAreaManager.gamestart = false;
@@ -79,7 +81,10 @@ public class Host
         string arg = words.Length > 1 ? words[1] : null;
         switch (words[0])
         {
-            case "press": Press(arg, words.Length > 2 ? words[2] : null); break;
+            case "press":
+                if (!Scenes.Buttons.ContainsKey(arg) && !Scenes.SliderHandlers.ContainsKey(arg)) return "no button " + arg + "\n" + Describe();
+                Press(arg, words.Length > 2 ? words[2] : null);
+                break;
             case "tap":
                 var target = Engine.LiveComponents().Where(c => c is Transform && c.gameObject.activeInHierarchy && c.name == arg).Select(c => c.gameObject).FirstOrDefault();
                 if (target == null) return "no object named " + arg + "\n" + Describe();
@@ -99,13 +104,15 @@ public class Host
         return Describe();
     }
 
-    /// <summary>Presses a button (Component.method [argument]) or moves a slider (Component.slider value).</summary>
-    public void Press(string target, string argument = null)
+    /// <summary>Presses a button (Component.method [argument]) or moves a slider (Component.slider value).
+    /// As in Unity, a button that is switched off, hidden or on an inactive object does nothing.</summary>
+    void Press(string target, string argument)
     {
         var parts = target.Split('.');
         var component = Engine.LiveComponents().Where(c => c.GetType().Name == parts[0])
             .OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
         if (component == null) throw new ArgumentException("no " + parts[0] + " in scene " + Scene);
+        if (!component.gameObject.activeInHierarchy) return;
         var field = component.GetType().GetField(parts[1]);
         if (field != null && field.FieldType == typeof(Slider))
         {
@@ -115,9 +122,11 @@ public class Host
             return;
         }
         var method = component.GetType().GetMethod(parts[1]);
-        if (method == null) throw new ArgumentException("no button " + target);
         var p = method.GetParameters();
         object[] args = p.Length == 0 ? null : new[] { Convert.ChangeType(argument, p[0].ParameterType, CultureInfo.InvariantCulture) };
+        var button = Scenes.Buttons[target](component, args == null ? 0 : (int)args[0]);
+        if (button is Button b && (!b.enabled || !b.interactable)) return;
+        if (button is Component held ? !held.gameObject.activeInHierarchy : button is GameObject go && !go.activeInHierarchy) return;
         try { method.Invoke(component, args); }
         catch (System.Reflection.TargetInvocationException e) { throw e.InnerException; }
     }

@@ -2,8 +2,8 @@ using System;
 using System.IO;
 
 /// <summary>
-/// The start: dotnet run --project host [-- --data FOLDER]. Reads one command a line and prints
-/// what the screen shows after each.
+/// The start: dotnet run --project host [-- --data FOLDER] [--offline]. Reads one command a line
+/// and prints what the screen shows after each; --offline starts on a device with no network.
 /// </summary>
 public static class Program
 {
@@ -12,7 +12,7 @@ public static class Program
         string data = Path.Combine(Path.GetTempPath(), "truck-game-save");
         for (int i = 0; i + 1 < args.Length; i++)
             if (args[i] == "--data") data = args[i + 1];
-        var host = new Host(data);
+        var host = new Host(data, Array.IndexOf(args, "--offline") >= 0);
         Console.Write(host.Describe());
         string line;
         while (!UnityEngine.Application.quitRequested && (line = Console.ReadLine()) != null)

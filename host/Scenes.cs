@@ -44,6 +44,50 @@ public static class Scenes
         ["SettingPanel.sliderMusic"] = "MusicBar", ["SettingPanel.sliderSound"] = "SoundBar",
     };
 
+    /// <summary>The button a script holds for a handler (a Button it switches, or the object it hides).</summary>
+    public delegate Object Holder(Component script, int argument);
+
+    /// <summary>What the scenes' buttons call (their OnClick), and where the script holds the button, that button.</summary>
+    public static readonly Dictionary<string, Holder> Buttons = new Dictionary<string, Holder>
+    {
+        ["HeaderPanel.RemoveAdsClick"] = (c, n) => ((HeaderPanel)c).removeAdsObj,
+        ["HeaderPanel.AchievementsClick"] = (c, n) => ((HeaderPanel)c).achievementObj,
+        ["HeaderPanel.LeaderboardClick"] = (c, n) => ((HeaderPanel)c).leaderboardObj,
+        ["HeaderPanel.SettingClick"] = (c, n) => ((HeaderPanel)c).settingObj,
+        ["HeaderPanel.ShopBackClick"] = (c, n) => ((HeaderPanel)c).backShopObj,
+        ["HeaderPanel.MissionBackClick"] = (c, n) => ((HeaderPanel)c).backMissionObj,
+        ["HeaderPanel.Googlelogin"] = (c, n) => ((HeaderPanel)c).googleSignObj,
+        ["SettingPanel.GoogleSignINClick"] = (c, n) => ((SettingPanel)c).googleSignIn,
+        ["SettingPanel.GoogleLogoutClick"] = (c, n) => ((SettingPanel)c).googleLogOut,
+        ["DailyMission.ClaimChallenge"] = (c, n) => ((DailyMission)c).claimButton[n - 1],
+        ["SelectMission.SelectLevel"] = (c, n) => ((SelectMission)c).missionButtons[n - 1],
+        ["SelectMission.StartMission"] = (c, n) => ((SelectMission)c).startBt,
+    };
+
+    /// <summary>The other buttons' handlers, by script.</summary>
+    static readonly string[] OtherButtons =
+    {
+        "StartPanel: Googlelogin GuestClick TickClick",
+        "HeaderPanel: CoinPlusClick GoldPlusClick FuelPlusClick FBFriendsClick",
+        "ShopPanel: goldClick coinClick fuelTanksClick trucksClick",
+        "GoldPanel: goldPurchaseClick", "CoinPanel: coinPurchaseClick", "FuelPanel: fuelPurchaseClick", "TrucksPanel: truckPurchaseClick",
+        "RewardPanel: GoldVideoClick FuelVideoClick CloseReward",
+        "DailyMission: CloseChallenge",
+        "SettingPanel: SettingBackClick PrivacyPolicyClick CreditsClick AudioClick TermsOFUseClick",
+        "FBFriendsPanel: CloseClick FBInviteClick",
+        "ExitPanel: YesClick NoClick InstallNowClick",
+        "FreeCoins: FacebookLike InstagramFollow TwitterFollow YoutubeSubscribe Google_Follow CloseClick",
+        "Marketing: PosterClick ClosePoster",
+        "SelectMission: CloseMissionInfo NextMission PreviousMission",
+        "RateUS: RateUSNow RateUSLater MoreGameClick",
+        "UtilityMessagePanel: CloseClick",
+        "PlayMenuPanel: PauseClick",
+        "PausePanel: RestartClick ContinueClick HomeClick OptionsClick",
+        "SurvivePanel: Survive_Coin Survive_Video",
+        "CompletePanel: NextClick HomeClick RetryClick FuelPlusClick CoinPlusClick GoldPlusClick",
+        "FailedPanel: Restart NextMission HomeClick FuelPlusClick CoinPlusClick GoldPlusClick",
+    };
+
     /// <summary>Power-up slots as the missions index them (5 is the fuel tank).</summary>
     static readonly string[] PowerUps = { "Nitro", "MagnetPower", "Nitro", "Shield", "Pumpkin", "FuelTank", "Diamond", "Diamond", "Diamond", "Heart", "Heart", "Heart" };
 
@@ -327,6 +371,9 @@ public static class Scenes
     /// <summary>Registers the scenes and prefabs; call once per run, after Engine.Reset.</summary>
     public static void Register()
     {
+        foreach (var line in OtherButtons)
+            foreach (var method in line.Split(' ').Skip(1))
+                Buttons[line.Split(':')[0] + "." + method] = (c, n) => null;
         foreach (var name in new[] { "shieldObject", "magnetObject", "pumpkinObject" })
             for (int n = 1; n <= 60; n++) Makers["Mission" + n + "." + name] = Skip;
         SceneManager.sceneLoaded -= WirePickUp;

@@ -22,11 +22,11 @@ public class MainScreenTests : GameTest
         int target = daily.targetMissionValue[0];
         Db.Challenge_Count(Db.challengeNo[0], target - 1);
         Assert.Equal((target - 1) + "/" + target, daily.completedTxt[0].text);
-        Assert.False(daily.claimButton[0].interactable);
-        Db.Challenge_Count(Db.challengeNo[0], 1);
-        Assert.True(daily.claimButton[0].interactable);
-
         int coins = Db.totalCoins, fuel = Db.totalFuelTanks;
+        host.Run("press DailyMission.ClaimChallenge 1");
+        Assert.Equal((coins, fuel), (Db.totalCoins, Db.totalFuelTanks));
+        Db.Challenge_Count(Db.challengeNo[0], 1);
+
         host.Run("press DailyMission.ClaimChallenge 1");
         host.Run("press DailyMission.ClaimChallenge 1");
         int reward = int.Parse(daily.priceTxt[0].text.Substring(1));
@@ -107,10 +107,6 @@ public class MainScreenTests : GameTest
         Assert.Contains("Earned +2 Gold", host.Run("press RewardPanel.GoldVideoClick"));
         Assert.Contains("Earned +5 FuelTanks", host.Run("press RewardPanel.FuelVideoClick"));
         Assert.Equal((12, 17, 2), (Db.totalGold, Db.totalFuelTanks, Db.challenge_2));
-
-        Application.internetReachability = NetworkReachability.NotReachable;
-        Assert.Contains("No Internet Connection !", host.Run("press RewardPanel.GoldVideoClick"));
-        Assert.Equal(12, Db.totalGold);
         Assert.Contains("[HeaderPanel]", host.Run("press RewardPanel.CloseReward"));
     }
 
@@ -214,17 +210,16 @@ public class MainScreenTests : GameTest
     {
         var host = Play.MainScreen(null, 60);
         Play.Challenges(1, 2, 5);
-        host.Run("press SelectMission.SelectLevel 31");
-        host.Run("press SelectMission.StartMission");
+        Assert.Contains("scene: Port", Play.StartFromMap(host, 31));
         Assert.Equal("8", Db.GetUserInfo(4));
         Assert.Equal(4, Db.challenge_3);
-        Assert.Contains("scene: Port", host.Run("wait 1.5"));
 
         Db.totalFuelTanks = 3;
         host.Run("press PausePanel.HomeClick");
         host.Run("press RateUS.RateUSLater");
         host.Run("tap Map");
         host.Run("press SelectMission.SelectLevel 2");
+        host.Run("wait 3");
         Assert.Contains("You dont have enough Fuel Tanks to Play !", host.Run("press SelectMission.StartMission"));
         Assert.Contains("scene: Main_Screen", host.Run("wait 1.5"));
     }

@@ -31,17 +31,28 @@ public class StartScreenTests : GameTest
     }
 
     [Fact]
-    public void GoogleSignInNeedsTheNetworkThenShowsTheProfile()
+    public void AnOfflineStartAlertsForTheSignInAndTheRewardVideos()
     {
-        var host = Play.NewPlayer();
+        var host = new Host(Play.NewFolder(), offline: true);
         host.Run("press StartPanel.TickClick");
-        Application.internetReachability = NetworkReachability.NotReachable;
         string screen = host.Run("press StartPanel.Googlelogin");
         Assert.Contains("messageText: No Internet Connection !", screen);
         Assert.Contains("scene: Start", screen);
 
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        screen = host.Run("press StartPanel.Googlelogin");
+        host.Run("press UtilityMessagePanel.CloseClick");
+        host.Run("press StartPanel.GuestClick");
+        host.Run("press Marketing.ClosePoster");
+        host.Run("tap Reward");
+        Assert.Contains("No Internet Connection !", host.Run("press RewardPanel.GoldVideoClick"));
+        Assert.Equal(10, Db.totalGold);
+    }
+
+    [Fact]
+    public void GoogleSignInShowsTheProfile()
+    {
+        var host = Play.NewPlayer();
+        host.Run("press StartPanel.TickClick");
+        string screen = host.Run("press StartPanel.Googlelogin");
         Assert.Contains("scene: Main_Screen", screen);
         Assert.Equal(1, PlayerPrefs.GetInt("isGoogleLogin"));
         Assert.Contains("userNameTxt: " + Social.localUser.userName, screen);

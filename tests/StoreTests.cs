@@ -90,6 +90,8 @@ public class StoreTests : GameTest
         var host = Play.MainScreen();
         host.Run("press HeaderPanel.GoldPlusClick");
         host.Run("press GoldPanel.goldPurchaseClick 2");
+        Assert.Contains("no button GoldPanel.SuccessfullPurchaseGold", host.Run("press GoldPanel.SuccessfullPurchaseGold"));
+        Assert.Contains("no button HeaderPanel.SetGold", host.Run("press HeaderPanel.SetGold 4000"));
         Assert.Equal(10, Db.totalGold);
 
         AndroidInAppPurchaseManager.Client.PayForPurchases(true);
