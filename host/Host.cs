@@ -66,7 +66,7 @@ public class Host
     public GameObject FindObject(string tagOrName)
     {
         var car = PlayerCar.instance;
-        return Engine.LiveComponents().OfType<Collider>()
+        return Engine.LiveComponents<Collider>()
             .Where(c => c.gameObject.activeInHierarchy && (c.tag == tagOrName || c.name == tagOrName))
             .Where(c => car == null || !c.transform.IsChildOf(car.transform))
             .OrderBy(c => car == null ? 0 : Math.Abs(c.transform.position.z - car.transform.position.z))

@@ -15,6 +15,9 @@ public static class Scenes
 {
     public const int Trucks = 6;
 
+    /// <summary>Each obstacle and coin group holds a row of this many coins in a side lane.</summary>
+    public const int CoinsInARow = 15;
+
     static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
     {
         ["MainBaseManager.posterTexture"] = 3,
@@ -141,19 +144,17 @@ public static class Scenes
         ["SelectMission.missionImg[]"] = (w, c, i) =>
         {
             var img = Wiring.Child<RawImage>(c.transform, "Mission" + (i + 1));
-            Wiring.Child<Text>(img.transform, "Number").enabled = false;
+            var number = Wiring.Child<Text>(img.transform, "Number");
+            number.text = (i + 1).ToString();
+            number.enabled = false;
             return img;
         },
         ["ShopPanel.goldShop"] = (w, c, i) => Tab(w.Get<GoldPanel>(), c),
         ["ShopPanel.coinShop"] = (w, c, i) => Tab(w.Get<CoinPanel>(), c),
         ["ShopPanel.fuelTankShop"] = (w, c, i) => Tab(w.Get<FuelPanel>(), c),
         ["ShopPanel.trucksShop"] = (w, c, i) => Tab(w.Get<TrucksPanel>(), c),
-        ["BTScale.parentsize"] = (w, c, i) =>
-        {
-            var rect = (RectTransform)Wiring.Child(c, "Canvas").transform;
-            rect.sizeDelta = new Vector2(Screen.width, Screen.height);
-            return rect;
-        },
+        ["BTScale.parentsize"] = ScreenCanvas, ["Indicator.canvasRectT"] = ScreenCanvas,
+        ["BTScale.realwidth"] = (w, c, i) => 300f, ["BTScale.realheight"] = (w, c, i) => 120f,
         ["PlayAreaManager.launchersObj"] = (w, c, i) => w.Get<Launchers>().gameObject,
         ["PlayAreaManager.Missions[]"] = (w, c, i) =>
         {
@@ -174,7 +175,7 @@ public static class Scenes
         {
             var group = Wiring.Child(c, "CoinGroup" + i, false);
             group.AddComponent<Obstacle>();
-            CoinsObject(group.transform);
+            CoinRow(group.transform, i);
             return group;
         },
         ["CoinPooling.powerUpBomb"] = (w, c, i) =>
@@ -206,7 +207,7 @@ public static class Scenes
         ["PlayerCar.magnet"] = (w, c, i) =>
         {
             var magnet = Wiring.Child(c, "Magnet", false);
-            Trigger(magnet, null);
+            Trigger(magnet, null).contactRadius = 8;
             magnet.AddComponent<Magnet>().target = c.transform;
             return magnet;
         },
@@ -271,14 +272,26 @@ public static class Scenes
         pieces.AddComponent<MeshRenderer>();
     }
 
-    static void CoinsObject(Transform parent)
+    static object ScreenCanvas(Wiring w, Component c, int i)
     {
-        var coins = Wiring.Child(parent, "Coins");
-        coins.AddComponent<Coins>();
-        var coin = Wiring.Child(coins.transform, "Coin");
-        Trigger(coin, "Coin");
-        coin.AddComponent<MeshRenderer>();
-        coin.AddComponent<VisCircle.PowerUpAnimation>();
+        var rect = (RectTransform)Wiring.Child(c, "Canvas").transform;
+        rect.sizeDelta = new Vector2(Screen.width, Screen.height);
+        return rect;
+    }
+
+    /// <summary>A row of coins along a side lane (group i's side), each its own Coins with a Coin trigger.</summary>
+    static void CoinRow(Transform group, int i)
+    {
+        for (int k = 0; k < CoinsInARow; k++)
+        {
+            var coins = Wiring.Child(group, "Coins");
+            coins.transform.localPosition = new Vector3(i % 2 == 0 ? 4 : -4, 0, k * 1.4f);
+            coins.AddComponent<Coins>();
+            var coin = Wiring.Child(coins.transform, "Coin");
+            Trigger(coin, "Coin").contactRadius = 0.5f;
+            coin.AddComponent<MeshRenderer>();
+            coin.AddComponent<VisCircle.PowerUpAnimation>();
+        }
     }
 
     static GameObject ObstacleGroup(Component pool, int i)
@@ -289,7 +302,7 @@ public static class Scenes
         block.tag = "Obstacle";
         block.AddComponent<BoxCollider>();
         Breakable(block.transform);
-        CoinsObject(group.transform);
+        CoinRow(group.transform, i);
         Wiring.Child(group.transform, "Wall").AddComponent<BoxCollider>().tag = "Wall";
         var bomb = Wiring.Child(group.transform, "Bomb");
         bomb.tag = "Bomb";
@@ -352,7 +365,7 @@ public static class Scenes
         {
             var go = new GameObject("PlayerCar" + truck) { tag = "Player" };
             go.AddComponent<Rigidbody>();
-            go.AddComponent<BoxCollider>();
+            go.AddComponent<BoxCollider>().contactRadius = 1;
             var controller = go.AddComponent<SolidController>();
             controller.EngineForce = 200 + 20 * truck;
             var car = go.AddComponent<PlayerCar>();

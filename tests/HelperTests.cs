@@ -6,15 +6,16 @@ public class HelperTests : GameTest
 {
 
     [Fact]
-    public void ButtonScaleFollowsTheNarrowerSide()
+    public void ButtonScaleFollowsTheNarrowerSideOfTheScreen()
     {
-        var host = Play.MainScreen();
-        var button = host.Find<BTScale>();
-        button.parentsize.sizeDelta = new Vector2(960, 1080);
-        button.realwidth = 200;
-        button.realheight = 100;
-        host.Frame();
-        Assert.Equal(new Vector2(100, 50).ToString(), button.GetComponent<RectTransform>().sizeDelta.ToString());
+        Screen.width = 960;
+        try
+        {
+            var host = Play.MainScreen();
+            var button = host.Find<BTScale>();
+            Assert.Equal(new Vector2(150, 60).ToString(), button.GetComponent<RectTransform>().sizeDelta.ToString());
+        }
+        finally { Screen.width = 1920; }
     }
 
     [Fact]
@@ -23,12 +24,13 @@ public class HelperTests : GameTest
         var host = Play.Mission(11);
         Play.WaitUntil(host, () => Area.launchers.rocketPoints.Any(p => p.activeSelf), 20, "warning marker");
         var indicator = Area.launchers.rocketPoints.First(p => p.activeSelf).GetComponent<Indicator>();
-        indicator.canvasRectT.sizeDelta = new Vector2(1920, 1080);
         host.Frame();
         Vector3 viewport = indicator.cam.WorldToViewportPoint(indicator.transform.position);
         Assert.True(indicator.rectTransform.gameObject.activeSelf);
-        float x = (viewport.x - 0.5f) * 1920;
+        float x = (viewport.x - 0.5f) * 1920, y = (viewport.y - 0.5f) * 1080;
         Assert.InRange(indicator.rectTransform.anchoredPosition.x, x - 2, x + 2);
+        Assert.InRange(indicator.rectTransform.anchoredPosition.y, y - 2, y + 2);
+        Assert.True(y < -10);
         Play.WaitUntil(host, () => !indicator.gameObject.activeSelf, 20, "rocket fired");
         Assert.False(indicator.rectTransform.gameObject.activeSelf);
     }

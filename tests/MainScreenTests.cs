@@ -188,12 +188,12 @@ public class MainScreenTests : GameTest
         Assert.False(map.missionImg[1].GetComponentInChildren<Text>(true).enabled);
         Assert.Equal(map.missionTexHalloween[1], map.missionImg[0].texture);
 
+        host.Run("press SelectMission.SelectLevel 2");
+        Assert.Equal(0, PlayerPrefs.GetInt("Mission"));
         host.Run("press SelectMission.SelectLevel 1");
         Assert.False(map.startBt.enabled);
         Assert.Contains("missionMsg: Drive a distance of 500", host.Run("wait 2"));
         Assert.True(map.startBt.enabled);
-        host.Run("press SelectMission.SelectLevel 2");
-        Assert.Equal("Mission 1", map.missionNo.text);
         Assert.Equal(1, PlayerPrefs.GetInt("Mission"));
 
         host.Run("press SelectMission.NextMission");
@@ -203,6 +203,15 @@ public class MainScreenTests : GameTest
         Assert.Equal(0.5f, map.mainPanelPivot);
         Assert.Contains("titleTxt: Home Base", host.Run("press HeaderPanel.MissionBackClick"));
         Assert.Equal(0, MainBaseManager.alertOpen);
+    }
+
+    [Fact]
+    public void MapNumbersTheUnlockedPortMissions()
+    {
+        var host = Play.MainScreen(null, 31);
+        string screen = host.Run("tap Map");
+        Assert.Contains("Number: 31", screen);
+        Assert.DoesNotContain("Number: 32", screen);
     }
 
     [Fact]

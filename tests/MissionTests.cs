@@ -61,6 +61,7 @@ public class MissionTests : GameTest
 
     [Theory]
     [InlineData(2, "Coin", 500)]
+    [InlineData(32, "Coin", 500)]
     [InlineData(8, "Shield", 2)]
     [InlineData(21, "Pumpkin", 5)]
     [InlineData(33, "Diamond", 2)]
@@ -69,8 +70,9 @@ public class MissionTests : GameTest
     public void CollectionMissionsBoostToTheEndOnceTheTargetIsMet(int mission, string tag, int target)
     {
         var host = Play.Mission(mission);
-        if (tag == "Coin") Area.car.totalCoins = target - 1;
-        for (int i = tag == "Coin" ? target - 1 : 0; i < target; i++) Play.Collect(host, tag);
+        while (tag == "Coin" && Area.car.totalCoins < target && Area.playMenu.timerCounter > 0)
+            if (host.Run("touch Coin").StartsWith("nothing")) host.Frame();
+        for (int i = tag == "Coin" ? target : 0; i < target; i++) Play.Collect(host, tag);
         Assert.Contains("targetTxt: " + target + "/" + target, host.Describe());
         Assert.True(Area.car.booster.activeSelf);
         Assert.Equal(5f, Area.playMenu.timerSpeed);

@@ -13,24 +13,24 @@ public class PlayTests : GameTest
         Assert.Contains("earnFuelTankText: 2", Play.Collect(host, "FuelTank"));
         Assert.True(Area.obstaclePooling.powerUpObjects[5].activeSelf == false);
         Play.WaitUntil(host, () => Area.obstaclePooling.powerUpObjects[5].activeSelf, 12, "next fuel tank placed");
-
-        Play.Collect(host, "MagnetPower");
-        Assert.True(Area.car.magnet.activeSelf);
-        host.Run("touch Coin");
-        Assert.Equal(2, Area.car.totalCoins);
-        Play.WaitUntil(host, () => !Area.car.magnet.activeSelf, 10, "magnet runs out");
-        Assert.Equal(Area.car.transform, Area.car.magnet.transform.parent);
     }
 
     [Fact]
-    public void MagnetPullsCoinsItMeets()
+    public void MagnetPullsAndCountsCoinsInReachUntilItRunsOut()
     {
-        var host = Play.Mission(3);
-        Play.Collect(host, "MagnetPower");
-        var coin = host.FindObject("Coin");
-        Physics.Contact(Area.car.magnet.GetComponent<Collider>(), coin.GetComponent<Collider>());
-        Assert.Equal(Area.car.magnet.transform, coin.transform.parent.parent);
-        Assert.Equal(Area.car.magnet.GetComponent<Magnet>().target, coin.GetComponentInParent<Coins>().target);
+        var host = Play.Mission(6);
+        Play.WaitUntil(host, () => host.FindObject("MagnetPower")?.transform.position.z < Area.car.transform.position.z + 2, 30, "magnet reached");
+        Assert.Equal(0, Area.car.totalCoins);
+        host.Run("touch MagnetPower");
+        string screen = host.Run("wait 3");
+        Assert.True(Area.car.totalCoins > 0);
+        Assert.Contains("earnCoinText: " + Area.car.totalCoins, screen);
+
+        Play.WaitUntil(host, () => !Area.car.magnet.activeSelf, 10, "magnet runs out");
+        Assert.Equal(Area.car.transform, Area.car.magnet.transform.parent);
+        int coins = Area.car.totalCoins;
+        host.Run("wait 3");
+        Assert.Equal(coins, Area.car.totalCoins);
     }
 
     [Fact]

@@ -101,7 +101,8 @@ namespace UnityEngine
             else if (c.gameObject.InScene && c.gameObject.activeInHierarchy) Wake(c);
         }
 
-        public static IEnumerable<Component> LiveComponents() { return all.Where(c => !c.destroyed && c.gameObject.InScene); }
+        public static IEnumerable<Component> LiveComponents() { return LiveComponents<Component>(); }
+        public static IEnumerable<T> LiveComponents<T>() where T : Component { return all.OfType<T>().Where(c => !c.destroyed && c.gameObject.InScene); }
 
         static void Wake(Component c)
         {
@@ -193,25 +194,29 @@ namespace UnityEngine
             Frame++;
             Time.Advance(dt);
             GUI.labels.Clear();
-            foreach (var c in Running().Where(c => !c.started).ToList())
+            foreach (var c in all.Where(c => !c.started && c is MonoBehaviour && IsRunning(c)).ToList())
             {
                 c.started = true;
                 Send(c, "Start");
             }
-            foreach (var c in Running().ToList()) if (IsRunning(c)) Send(c, "FixedUpdate");
+            foreach (var c in Running("FixedUpdate")) if (IsRunning(c)) Send(c, "FixedUpdate");
             Physics.Step();
-            foreach (var c in Running().ToList()) if (IsRunning(c) && c.started) Send(c, "Update");
+            foreach (var c in Running("Update")) if (IsRunning(c) && c.started) Send(c, "Update");
             RunInvokes();
             RunCoroutines();
-            foreach (var c in Running().ToList()) if (IsRunning(c)) Send(c, "LateUpdate");
-            foreach (var c in Running().ToList()) if (IsRunning(c)) Send(c, "OnGUI");
+            foreach (var c in Running("LateUpdate")) if (IsRunning(c)) Send(c, "LateUpdate");
+            foreach (var c in Running("OnGUI")) if (IsRunning(c)) Send(c, "OnGUI");
             ProcessDestroys();
             Input.EndFrame();
             if (pendingScene != null) LoadPending();
         }
 
         static bool IsRunning(Component c) { return !c.destroyed && c is Behaviour b && b.enabled && c.gameObject.activeInHierarchy && c.gameObject.InScene; }
-        static IEnumerable<Component> Running() { return all.Where(IsRunning); }
+        /// <summary>The running scripts that have this message.</summary>
+        static List<Component> Running(string message)
+        {
+            return all.Where(c => c is MonoBehaviour && FindMethod(c.GetType(), message) != null && IsRunning(c)).ToList();
+        }
 
         static void RunInvokes()
         {

@@ -172,15 +172,15 @@ namespace UnityEngine
         /// <summary>Colliders given a contactRadius meet when their centres come that close.</summary>
         internal static void Step()
         {
-            var live = Engine.LiveComponents().OfType<Collider>()
-                .Where(c => c.contactRadius > 0 && c.enabled && c.gameObject.activeInHierarchy).ToList();
-            foreach (var a in live)
-                foreach (var b in live)
+            var live = Engine.LiveComponents<Collider>()
+                .Where(c => c.contactRadius > 0 && c.enabled && c.gameObject.activeInHierarchy)
+                .Select(c => (collider: c, at: c.transform.position)).ToList();
+            for (int i = 0; i < live.Count; i++)
+                for (int j = i + 1; j < live.Count; j++)
                 {
-                    if (a.GetHashCode() >= b.GetHashCode() || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
-                    bool near = Vector3.Distance(a.transform.position, b.transform.position) < a.contactRadius + b.contactRadius;
-                    if (near && touching.Add((a, b))) Contact(a, b);
-                    if (!near) touching.Remove((a, b));
+                    var (a, b) = (live[i].collider, live[j].collider);
+                    if (Vector3.Distance(live[i].at, live[j].at) >= a.contactRadius + b.contactRadius) touching.Remove((a, b));
+                    else if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy && touching.Add((a, b))) Contact(a, b);
                 }
         }
     }
