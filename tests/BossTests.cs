@@ -52,7 +52,7 @@ public class BossTests : GameTest
         int laser = boss.laserNo;
         host.Run("touch BigLaser");
         Assert.Equal(laser + 1, boss.laserNo);
-        Assert.False(boss.bigLaser.Any(l => l.isRunning));
+        Assert.DoesNotContain(boss.bigLaser, l => l.isRunning);
         Assert.Contains("[SurvivePanel]", host.Run("wait 2.1"));
     }
 

@@ -7,10 +7,8 @@ public class MissionSlipTests : GameTest
     {
         var host = Play.Mission(6);
         var menu = PlayAreaManager.instance.playMenu;
-        host.Wait(10);
+        Play.CollectCoins(host, 500);
         float used = 50 - menu.timerCounter;
-        PlayAreaManager.instance.car.totalCoins = 499;
-        host.Run("touch Coin");
 
         Assert.Equal(5f, menu.timerSpeed);
         Assert.InRange(PlayAreaManager.instance.car.boostTimer, used - 0.2f, used + 0.2f);

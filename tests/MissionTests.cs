@@ -70,8 +70,7 @@ public class MissionTests : GameTest
     public void CollectionMissionsBoostToTheEndOnceTheTargetIsMet(int mission, string tag, int target)
     {
         var host = Play.Mission(mission);
-        while (tag == "Coin" && Area.car.totalCoins < target && Area.playMenu.timerCounter > 0)
-            if (host.Run("touch Coin").StartsWith("nothing")) host.Frame();
+        if (tag == "Coin") Play.CollectCoins(host, target);
         for (int i = tag == "Coin" ? target : 0; i < target; i++) Play.Collect(host, tag);
         Assert.Contains("targetTxt: " + target + "/" + target, host.Describe());
         Assert.True(Area.car.booster.activeSelf);

@@ -63,6 +63,13 @@ public static class Play
         return screen;
     }
 
+    /// <summary>Drives into coin after coin until the truck holds n, or the mission's time is up.</summary>
+    public static void CollectCoins(Host host, int n)
+    {
+        while (PlayAreaManager.instance.car.totalCoins < n && PlayAreaManager.instance.playMenu.timerCounter > 0)
+            if (host.Run("touch Coin").StartsWith("nothing")) host.Frame();
+    }
+
     /// <summary>Which challenge each of the three daily slots counts.</summary>
     public static void Challenges(params int[] ids)
     {
