@@ -60,7 +60,7 @@ public class Host
 
     public T Find<T>() where T : Component
     {
-        return Engine.LiveComponents().OfType<T>().OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
+        return Engine.LiveComponents<T>().OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
     }
 
     public GameObject FindObject(string tagOrName)
@@ -125,8 +125,8 @@ public class Host
         var p = method.GetParameters();
         object[] args = p.Length == 0 ? null : new[] { Convert.ChangeType(argument, p[0].ParameterType, CultureInfo.InvariantCulture) };
         var button = Scenes.Buttons[target](component, args == null ? 0 : (int)args[0]);
-        if (button is Button b && (!b.enabled || !b.interactable)) return;
-        if (button is Component held ? !held.gameObject.activeInHierarchy : button is GameObject go && !go.activeInHierarchy) return;
+        var held = button as GameObject ?? (button as Component)?.gameObject;
+        if (held != null && !held.activeInHierarchy || button is Button b && (!b.enabled || !b.interactable)) return;
         try { method.Invoke(component, args); }
         catch (System.Reflection.TargetInvocationException e) { throw e.InnerException; }
     }

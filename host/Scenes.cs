@@ -91,6 +91,13 @@ public static class Scenes
         "FailedPanel: Restart NextMission HomeClick FuelPlusClick CoinPlusClick GoldPlusClick",
     };
 
+    static Scenes()
+    {
+        foreach (var line in OtherButtons)
+            foreach (var method in line.Split(' ').Skip(1))
+                Buttons[line.Split(':')[0] + "." + method] = (c, n) => null;
+    }
+
     /// <summary>Power-up slots as the missions index them (5 is the fuel tank).</summary>
     static readonly string[] PowerUps = { "Nitro", "MagnetPower", "Nitro", "Shield", "Pumpkin", "FuelTank", "Diamond", "Diamond", "Diamond", "Heart", "Heart", "Heart" };
 
@@ -384,9 +391,6 @@ public static class Scenes
     /// <summary>Registers the scenes and prefabs; call once per run, after Engine.Reset.</summary>
     public static void Register()
     {
-        foreach (var line in OtherButtons)
-            foreach (var method in line.Split(' ').Skip(1))
-                Buttons[line.Split(':')[0] + "." + method] = (c, n) => null;
         foreach (var name in new[] { "shieldObject", "magnetObject", "pumpkinObject" })
             for (int n = 1; n <= 60; n++) Makers["Mission" + n + "." + name] = Skip;
         SceneManager.sceneLoaded -= WirePickUp;
