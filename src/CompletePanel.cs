@@ -241,6 +241,8 @@ public class CompletePanel : MonoBehaviour {
 	public void NextClick ()
 	{
 		PlayAreaManager.instance.ClickSound ();
+		if (IsInvoking ("LoadScene"))
+			return;
 		if (ExistingDBScript.Instance.totalFuelTanks >= 4) {
 			if (PlayerPrefs.GetInt ("RateUs").Equals (0)) {
 				if (PlayerPrefs.GetInt ("RateClick").Equals (0)) {
@@ -252,7 +254,7 @@ public class CompletePanel : MonoBehaviour {
 			fuleAnimTxt.text = "-4";
 			fuelAnim.Play ();
 			ExistingDBScript.Instance.totalFuelTanks -= 4;
-			ExistingDBScript.Instance.Challenge_Count (5, 3);
+			ExistingDBScript.Instance.Challenge_Count (5, 4);
 			ExistingDBScript.Instance.UpdateUserData ();
 			fuelTxt.text = ExistingDBScript.Instance.totalFuelTanks.ToString ();
 			Invoke ("LoadScene", 1f);
@@ -272,12 +274,14 @@ public class CompletePanel : MonoBehaviour {
 
     /// <summary>
     /// Retry costs 3 fuel. LevelUP has already raised the mission, so it is lowered again here to
-    /// reload the same mission. This is skipped once the mission is 60, because LevelUP did not
-    /// raise it.
+    /// reload the same mission. This is skipped when the mission played was 60, because LevelUP did
+    /// not raise it.
     /// </summary>
     public void RetryClick ()
 	{
 		PlayAreaManager.instance.ClickSound ();
+		if (IsInvoking ("LoadScene"))
+			return;
 		if (ExistingDBScript.Instance.totalFuelTanks >= 3) {
 			if (PlayerPrefs.GetInt ("RateUs").Equals (0)) {
 				if (PlayerPrefs.GetInt ("RateClick").Equals (0)) {
@@ -294,7 +298,7 @@ public class CompletePanel : MonoBehaviour {
 			ExistingDBScript.Instance.UpdateUserData ();
 			fuelTxt.text = ExistingDBScript.Instance.totalFuelTanks.ToString ();
 
-			if (PlayerPrefs.GetInt ("Mission") < 60) {
+			if (PlayerPrefs.GetInt ("Mission") > PlayAreaManager.instance.missionNo) {
 				PlayerPrefs.SetInt ("Mission", PlayerPrefs.GetInt ("Mission") - 1);
 			}
 
@@ -305,11 +309,11 @@ public class CompletePanel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reloads the current scene. The PlayerPrefs "Mission" value decides which mission it loads.
+	/// Loads the play scene of the PlayerPrefs "Mission" value (Port past 30), which decides the mission.
 	/// </summary>
 	void LoadScene ()
 	{
-		SceneManager.LoadScene (SceneManager.GetActiveScene ().buildIndex);
+		SceneManager.LoadScene (PlayerPrefs.GetInt ("Mission") > 30 ? "Port" : "Halloween");
 	}
 
 	/// <summary>

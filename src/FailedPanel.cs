@@ -91,6 +91,8 @@ public class FailedPanel : MonoBehaviour
 	/// </summary>
 	public void Restart ()
 	{
+		if (IsInvoking ("LoadScene"))
+			return;
 		if (ExistingDBScript.Instance.totalFuelTanks >= 3) {
 			fuelAnim.Play ();
 			ExistingDBScript.Instance.totalFuelTanks -= 3;
@@ -110,6 +112,8 @@ public class FailedPanel : MonoBehaviour
 	/// </summary>
 	public void NextMission ()
 	{
+		if (IsInvoking ("LoadScene"))
+			return;
         if (ExistingDBScript.Instance.totalCoins >= 100)
         {
             coinAnim.Play();
@@ -151,7 +155,7 @@ public class FailedPanel : MonoBehaviour
 
 	void LoadScene ()
 	{
-		SceneManager.LoadScene (SceneManager.GetActiveScene ().buildIndex);
+		SceneManager.LoadScene (PlayerPrefs.GetInt ("Mission") > 30 ? "Port" : "Halloween");
 	}
 
 	public void FuelPlusClick ()

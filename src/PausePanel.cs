@@ -39,6 +39,7 @@ public class PausePanel : MonoBehaviour
 
 	public void ContinueClick ()
 	{
+		PlayAreaManager.instance.playMenu.CancelInvoke ("TimeZero");
 		Time.timeScale = 1;
 		PlayAreaManager.instance.ClickSound ();
 		MyExtension.Close (PlayAreaManager.instance.pausePanel, "Close", true);

@@ -20,7 +20,7 @@ public class PlayAreaManager : MonoBehaviour
     [Header("Launcher")]
     public Launchers launchers;
     public GameObject[] Missions;
-    private int missionNo;
+    public int missionNo;
 
     public MotionBlur blurEffect;
 

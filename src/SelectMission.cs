@@ -150,6 +150,7 @@ public class SelectMission : MonoBehaviour
         // fuel animation has time to play.
         if(ExistingDBScript.Instance.totalFuelTanks >= 4)
         {
+            startBt.enabled = false;
             ExistingDBScript.Instance.totalFuelTanks -= 4;
             MainBaseManager.instance.headerPanel.fuelTxt.text = ExistingDBScript.Instance.totalFuelTanks.ToString();
             ExistingDBScript.Instance.UpdateUserData();

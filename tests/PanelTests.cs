@@ -30,6 +30,7 @@ public class PanelTests : GameTest
 
         fuel = Db.totalFuelTanks;
         host.Run("press CompletePanel.RetryClick");
+        host.Run("press CompletePanel.RetryClick");
         Assert.Equal((5, fuel - 3), (PlayerPrefs.GetInt("Mission"), Db.totalFuelTanks));
         host.Run("wait 1.1");
         Assert.True(Area.Missions[4].activeSelf);
@@ -57,13 +58,39 @@ public class PanelTests : GameTest
     [Fact]
     public void TheLastMissionStaysTheLast()
     {
-        var host = Play.Mission(60);
+        var host = Play.Mission(59);
+        Area.completePanel.CompletedMission();
+        host.Run("wait 3");
+        Assert.Equal(60, PlayerPrefs.GetInt("Mission"));
+        host.Run("press CompletePanel.RetryClick");
+        Assert.Equal(59, PlayerPrefs.GetInt("Mission"));
+
+        host = Play.Mission(60);
         Area.completePanel.CompletedMission();
         host.Run("wait 3");
         Assert.Equal(60, PlayerPrefs.GetInt("Mission"));
         Assert.Equal("60", Db.GetCompletedMissions(2, 1));
         host.Run("press CompletePanel.RetryClick");
         Assert.Equal(60, PlayerPrefs.GetInt("Mission"));
+    }
+
+    [Fact]
+    public void MissionThirtyLeadsOnToThePortScene()
+    {
+        var host = Play.Mission(30);
+        Area.completePanel.CompletedMission();
+        host.Run("wait 3");
+        host.Run("press CompletePanel.NextClick");
+        Assert.Contains("scene: Port", host.Run("wait 1.1"));
+        Assert.True(Area.Missions[0].activeSelf);
+
+        host = Play.Mission(30);
+        Db.totalCoins = 300;
+        Area.failedPanel.FailedMission();
+        host.Run("press FailedPanel.NextMission");
+        host.Run("press FailedPanel.NextMission");
+        Assert.Contains("scene: Port", host.Run("wait 1.1"));
+        Assert.Equal((31, 200), (PlayerPrefs.GetInt("Mission"), Db.totalCoins));
     }
 
     [Fact]
@@ -125,6 +152,11 @@ public class PanelTests : GameTest
     public void PauseStopsTimeUntilContinue()
     {
         var host = Play.Mission(2);
+        host.Run("press PlayMenuPanel.PauseClick");
+        host.Run("press PausePanel.ContinueClick");
+        host.Run("wait 1");
+        Assert.Equal(1, Time.timeScale);
+
         Assert.Contains("[PausePanel]", host.Run("press PlayMenuPanel.PauseClick"));
         host.Run("wait 1");
         Assert.Equal(0, Time.timeScale);
