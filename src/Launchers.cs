@@ -18,6 +18,7 @@ public class Launchers : MonoBehaviour
     private GameObject randObject;
     private float randomX; 
     public bool isRunning;
+    private Queue<GameObject> shownAlerts = new Queue<GameObject>();
 
     IEnumerator GenerateRockets()
     {
@@ -52,20 +53,19 @@ public class Launchers : MonoBehaviour
         randomX = Random.Range(-7, 7);
         randObject.transform.localPosition=new Vector3(randomX,randObject.transform.localPosition.y,randObject.transform.localPosition.z);
         randObject.SetActive(true);
+        shownAlerts.Enqueue(randObject);
         Invoke("Disable_Alert", timeWaitIndicator);
     }
 
     void Disable_Alert()
     {
+        // Markers are hidden in the order they were shown, each firing at its own x.
+        randObject = shownAlerts.Dequeue();
+        randomX = randObject.transform.localPosition.x;
         randObject.SetActive(false);
         int rand = Random.Range(0, rockets.Length);
-        // Spawns at the marker's x. randObject and randomX are shared, so a later spawn before
-        // this call moves both.
         rockets[rand].transform.localPosition = new Vector3(randomX, 0.26f, 10);
         rockets[rand].GetComponent<Rocket>().speed = speedRockets;
         rockets[rand].SetActive(true);
-        // Cancels every pending Disable_Alert, so rockets queued within timeWaitIndicator of each
-        // other fire only once.
-        CancelInvoke("Disable_Alert");
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -72,6 +73,24 @@ public class PlayTests : GameTest
         Assert.True(rocket.GetComponentInChildren<MeshSplit>().isSplit);
         host.Wait(2.1f);
         Assert.False(rocket.activeSelf);
+    }
+
+    [Fact]
+    public void OverlappingWarningsEachFireDownTheirOwnLane()
+    {
+        var host = Play.Mission(11);
+        var launchers = Area.launchers;
+        launchers.no_ofGenerate = 3;
+        launchers.timeDelayforGenerate = 1;
+        Play.WaitUntil(host, () => launchers.rocketPoints.All(p => p.activeSelf), 20, "three warnings");
+        var lanes = launchers.rocketPoints.Select(p => p.transform.localPosition.x).ToHashSet();
+        var fired = new HashSet<float>();
+        Play.WaitUntil(host, () =>
+        {
+            fired.UnionWith(launchers.rockets.Where(r => r.activeSelf).Select(r => r.transform.localPosition.x));
+            return launchers.rocketPoints.All(p => !p.activeSelf);
+        }, launchers.timeWaitIndicator + 3, "every warning hidden");
+        Assert.Subset(fired, lanes);
     }
 
     [Fact]
