@@ -28,6 +28,8 @@ public class DataService
             // Blocks the calling thread until loading finishes, so the file is written before the
             // connection opens.
             while (!www.isDone) { }
+            // A failed load keeps no copy, so the next launch tries again.
+            if (!string.IsNullOrEmpty(www.error)) throw new IOException(www.error);
             // then save to Application.persistentDataPath
             File.WriteAllBytes(dbPath, www.bytes);
             Debug.Log("Database written");

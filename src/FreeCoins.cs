@@ -89,6 +89,7 @@ public class FreeCoins : MonoBehaviour {
 		{
 			AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get",i);
 			string packageNew = appInfo.Get<string>("packageName");
+			appInfo.Dispose();
 			if( packageNew.CompareTo(package) == 0)
 			{
 				return true;

@@ -73,10 +73,10 @@ public class HeaderPanel : MonoBehaviour
     void Update()
     {
         // The exit panel counts as closed while its first child's y scale is under 0.5, which
-        // keeps a held Escape from opening it again while it is open.
+        // keeps Escape from opening it again while it is open. A held Escape counts once.
         if (MainBaseManager.instance.exitPanel.transform.GetChild(0).transform.localScale.y < 0.5f)
         {
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 // Escape still opens the exit panel when alertOpen is above 0, so the counter goes
                 // up here as well.
@@ -380,8 +380,8 @@ public class HeaderPanel : MonoBehaviour
     {
         MainBaseManager.instance.ClickSound();
         PlayerPrefs.SetInt("isGoogleLogin",1);
-        CheckGoogleLogin(true);
-        MainBaseManager.instance.settingPanel.CheckGoogleLogin(true);
+        CheckGoogleLogin(Social.localUser.authenticated);
+        MainBaseManager.instance.settingPanel.CheckGoogleLogin(Social.localUser.authenticated);
         GoogleMobileAdsDemoScript.Instance.LogEvent("GoogleLogin", "Clicked", "Login",1);
     }
     public void FBFriendsClick()

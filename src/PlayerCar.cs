@@ -410,7 +410,6 @@ public class PlayerCar : MonoBehaviour
         meshSplit.Clear();
         meshSplit.gameObject.SetActive(false);
         // After a one second wait, clears the pumpkin fragments and hides it.
-        StopCoroutine("ClearPumpkin");
     }
 
     // PowerUps

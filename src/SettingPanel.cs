@@ -127,8 +127,8 @@ public class SettingPanel : MonoBehaviour
     {
         MainBaseManager.instance.ClickSound();
         PlayerPrefs.SetInt("isGoogleLogin",1);
-        CheckGoogleLogin(true);
-        MainBaseManager.instance.headerPanel.CheckGoogleLogin(true);
+        CheckGoogleLogin(Social.localUser.authenticated);
+        MainBaseManager.instance.headerPanel.CheckGoogleLogin(Social.localUser.authenticated);
     }
     public void GoogleLogoutClick()
     {

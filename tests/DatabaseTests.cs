@@ -20,4 +20,15 @@ public class DatabaseTests : GameTest
         Assert.Equal("3", ExistingDBScript.Instance.GetUserInfo(4, 0));
         Assert.Empty(Debug.exceptions);
     }
+
+    [Fact]
+    public void AFailedFirstCopyIsNotKept()
+    {
+        Application.persistentDataPath = Play.NewFolder();
+        string bundle = Application.dataPath;
+        Application.dataPath = Play.NewFolder();
+        try { Assert.Throws<System.IO.IOException>(() => new DataService("Mad Survivor & Death Drift.db")); }
+        finally { Application.dataPath = bundle; }
+        Assert.NotNull(new DataService("Mad Survivor & Death Drift.db").GetUser(0));
+    }
 }

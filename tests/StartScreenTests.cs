@@ -45,6 +45,10 @@ public class StartScreenTests : GameTest
         host.Run("tap Reward");
         Assert.Contains("No Internet Connection !", host.Run("press RewardPanel.GoldVideoClick"));
         Assert.Equal(10, Db.totalGold);
+
+        host.Run("press HeaderPanel.Googlelogin");
+        Assert.False(Main.headerPanel.userInfoObj.activeSelf);
+        Assert.Equal("Player", Db.GetUserInfo(1));
     }
 
     [Fact]

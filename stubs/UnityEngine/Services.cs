@@ -98,13 +98,15 @@ namespace UnityEngine
     /// <summary>Reads file:// and Android's jar:file://path!/assets/name addresses from disk.</summary>
     public class WWW
     {
-        public readonly byte[] bytes;
+        public readonly byte[] bytes = new byte[0];
+        public readonly string error;
         public WWW(string url)
         {
             string path = url;
             if (path.StartsWith("jar:")) path = path.Substring(4).Replace("!/", "/");
             if (path.StartsWith("file://")) path = path.Substring(7);
-            bytes = File.ReadAllBytes(path);
+            try { bytes = File.ReadAllBytes(path); }
+            catch (IOException e) { error = e.Message; }
         }
         public bool isDone { get { return true; } }
     }
@@ -112,7 +114,7 @@ namespace UnityEngine
     /// <summary>host/ holds keys and taps for one frame.</summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
         static bool mouseDown;
         internal static GameObject tapped;
         public static Vector3 mousePosition { get; private set; }
@@ -126,9 +128,12 @@ namespace UnityEngine
             mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         }
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         internal static void EndFrame()
         {
+            lastKeys.Clear();
+            lastKeys.UnionWith(keys);
             keys.Clear();
             mouseDown = false;
             tapped = null;
@@ -259,8 +264,9 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
+        public void Dispose() { }
         public T Call<T>(string methodName, params object[] args)
         {
             object result = typeof(T) == typeof(AndroidJavaObject) ? new AndroidJavaObject() : (object)default(T);
