@@ -284,11 +284,13 @@ public class HeaderPanel : MonoBehaviour
         this.ShowCoinAlert();
     }
     /// <summary>
-    /// The three Show*Alert methods differ only in which store tab they select.
+    /// The three Show*Alert methods differ only in which store tab they select. A store already open
+    /// (its back button shown) keeps the one alertOpen count it holds.
     /// </summary>
     public void ShowCoinAlert()
     {
-        MainBaseManager.alertOpen++;
+        if (!backShopObj.activeSelf)
+            MainBaseManager.alertOpen++;
         MainBaseManager.instance.shopPanel.coinClick();
         removeAdsObj.SetActive(false);
         settingObj.SetActive(false);
@@ -325,7 +327,8 @@ public class HeaderPanel : MonoBehaviour
 
     public void ShowGoldAlert()
     {
-        MainBaseManager.alertOpen++;
+        if (!backShopObj.activeSelf)
+            MainBaseManager.alertOpen++;
         MainBaseManager.instance.shopPanel.goldClick();
         removeAdsObj.SetActive(false);
         settingObj.SetActive(false);
@@ -354,7 +357,8 @@ public class HeaderPanel : MonoBehaviour
     }
     public void ShowFuelAlert()
     {
-        MainBaseManager.alertOpen++;
+        if (!backShopObj.activeSelf)
+            MainBaseManager.alertOpen++;
         MainBaseManager.instance.shopPanel.fuelTanksClick();
         removeAdsObj.SetActive(false);
         achievementObj.SetActive(false);

@@ -30,6 +30,8 @@ public class StoreTests : GameTest
         host.Run("press ShopPanel.fuelTanksClick");
         Assert.True(Shop.fuelTankShop.activeInHierarchy && !Shop.coinShop.activeSelf);
         host.Run("press ShopPanel.trucksClick");
+        host.Run("press HeaderPanel.FuelPlusClick");
+        host.Run("press ShopPanel.trucksClick");
         Assert.True(Shop.trucksShop.activeInHierarchy);
         Assert.Equal(Shop.trucksObject, Shop.trucksObject.parent.GetChild(Shop.trucksObject.parent.childCount - 1));
         Assert.Contains("titleTxt: Home Base", host.Run("press HeaderPanel.ShopBackClick"));
