@@ -219,11 +219,7 @@ public class MainScreenTests : GameTest
     {
         var host = Play.MainScreen(null, 60);
         Play.Challenges(1, 2, 5);
-        host.Run("tap Map");
-        host.Run("press SelectMission.SelectLevel 31");
-        host.Run("wait 3");
-        host.Run("press SelectMission.StartMission");
-        Assert.Contains("scene: Port", host.Run("press SelectMission.StartMission") + host.Run("wait 1.2"));
+        Assert.Contains("scene: Port", Play.StartFromMap(host, 31, presses: 2));
         Assert.Equal("8", Db.GetUserInfo(4));
         Assert.Equal(4, Db.challenge_3);
 

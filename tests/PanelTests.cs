@@ -12,6 +12,15 @@ public class PanelTests : GameTest
         return host.Run("wait 3");
     }
 
+    /// <summary>Mission n, won at once, its complete panel open.</summary>
+    static Host Completed(int n)
+    {
+        var host = Play.Mission(n);
+        Area.completePanel.CompletedMission();
+        host.Run("wait 3");
+        return host;
+    }
+
     [Fact]
     public void CompletePanelBanksTheRunAndAdvancesTheMission()
     {
@@ -58,16 +67,12 @@ public class PanelTests : GameTest
     [Fact]
     public void TheLastMissionStaysTheLast()
     {
-        var host = Play.Mission(59);
-        Area.completePanel.CompletedMission();
-        host.Run("wait 3");
+        var host = Completed(59);
         Assert.Equal(60, PlayerPrefs.GetInt("Mission"));
         host.Run("press CompletePanel.RetryClick");
         Assert.Equal(59, PlayerPrefs.GetInt("Mission"));
 
-        host = Play.Mission(60);
-        Area.completePanel.CompletedMission();
-        host.Run("wait 3");
+        host = Completed(60);
         Assert.Equal(60, PlayerPrefs.GetInt("Mission"));
         Assert.Equal("60", Db.GetCompletedMissions(2, 1));
         host.Run("press CompletePanel.RetryClick");
@@ -77,9 +82,7 @@ public class PanelTests : GameTest
     [Fact]
     public void MissionThirtyLeadsOnToThePortScene()
     {
-        var host = Play.Mission(30);
-        Area.completePanel.CompletedMission();
-        host.Run("wait 3");
+        var host = Completed(30);
         host.Run("press CompletePanel.NextClick");
         Assert.Contains("scene: Port", host.Run("wait 1.1"));
         Assert.True(Area.Missions[0].activeSelf);

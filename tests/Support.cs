@@ -27,13 +27,14 @@ public static class Play
 
     public static Host NewPlayer() { return new Host(NewFolder()); }
 
-    /// <summary>From the main screen: the map, mission n, its goal typed out, Start, into the play scene.</summary>
-    public static string StartFromMap(Host host, int n)
+    /// <summary>From the main screen: the map, mission n, its goal typed out, Start (pressed that many
+    /// times in a row), into the play scene.</summary>
+    public static string StartFromMap(Host host, int n, int presses = 1)
     {
         host.Run("tap Map");
         host.Run("press SelectMission.SelectLevel " + n);
         host.Run("wait 3");
-        host.Run("press SelectMission.StartMission");
+        for (int i = 0; i < presses; i++) host.Run("press SelectMission.StartMission");
         return host.Run("wait 1.2");
     }
 
