@@ -111,11 +111,10 @@ public class CoinPanel : MonoBehaviour
             {
                 // The double-coins item grants as many coins as the player already holds. For
                 // example, with 500 coins the player ends with 1000.
-                int temp = ExistingDBScript.Instance.totalCoins;
                 // This flag is read and cleared in SuccessfullPurchaseCoin, and it must be set
                 // before that call.
                 isPurchaseActivefor24 = true;
-                SuccessfullPurchaseCoin(temp, goldValue[coinItem - 1]);
+                SuccessfullPurchaseCoin(ExistingDBScript.Instance.totalCoins, goldValue[coinItem - 1]);
             }
             else
             {

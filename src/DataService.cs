@@ -37,11 +37,10 @@ public class DataService
         }
 
         //open a connection to the database.
-        string dbPath1 = dbPath;
         // The Create flag makes an empty database if the file is still missing.
-        _connection = new SQLiteConnection(dbPath1, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
+        _connection = new SQLiteConnection(dbPath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
 
-        Debug.Log("Final PATH: " + dbPath1);
+        Debug.Log("Final PATH: " + dbPath);
     }
 
     //Select user

@@ -68,7 +68,7 @@ public class Mission20 : MonoBehaviour
         bossStartPos.z += posFromPlayer;
         bossStartPos.y = posYFixed;
 
-        GameObject bossObject = (GameObject)Instantiate(boss, bossStartPos, Quaternion.identity);
+        GameObject bossObject = Instantiate(boss, bossStartPos, Quaternion.identity);
         bossScript = bossObject.GetComponent<Boss>();
         PlayAreaManager.instance.car.boss = bossScript;
 

@@ -60,7 +60,7 @@ public class Mission29 : MonoBehaviour
         //Call Jems counter
         PlayAreaManager.instance.playMenu.targetTxt.text = PlayAreaManager.instance.car.totalShield.ToString()
                     + "/" + targetJems.ToString();
-        PlayAreaManager.instance.playMenu.targetFillAmount.fillAmount = PlayAreaManager.instance.car.totalShield / (float)targetJems;
+        PlayAreaManager.instance.playMenu.targetFillAmount.fillAmount = PlayAreaManager.instance.car.totalShield / targetJems;
     }
 
     /// <summary>

@@ -68,7 +68,7 @@ public class Mission30 : MonoBehaviour
         pos.z = pos.z + posFromPlayer;
         pos.y = posYFixed;
 
-        GameObject newBoss = Instantiate(boss, pos, Quaternion.identity) as GameObject;
+        GameObject newBoss = Instantiate(boss, pos, Quaternion.identity);
 
         // Update reads bossScript every frame. Start runs before the first Update, so it is set by
         // then.
