@@ -196,9 +196,9 @@ public class CompletePanel : MonoBehaviour {
 
 		// The completed-missions record goes up by at most one, only while it is below 60 and
 		// below the new current mission.
-		int levelNo1 = int.Parse (ExistingDBScript.Instance.GetCompletedMissions (2, 1));
-		if (levelNo1 < 60 && (levelNo1 < PlayerPrefs.GetInt ("Mission"))) {
-			levelNo1 = levelNo1 + 1;
+		int unlockedMission = int.Parse (ExistingDBScript.Instance.GetCompletedMissions (2, 1));
+		if (unlockedMission < 60 && (unlockedMission < PlayerPrefs.GetInt ("Mission"))) {
+			unlockedMission = unlockedMission + 1;
 		}
 
 		// Coin multiplier is the coins divided by 100, with a minimum of 1. Example: 250 coins
@@ -212,7 +212,7 @@ public class CompletePanel : MonoBehaviour {
 		int scoreMulti = (PlayAreaManager.instance.car.score * coinPlus); 
 
 		currentScoreTxt.text = scoreMulti.ToString ();
-		ExistingDBScript.Instance.ds.UpdateMission (1, 1, levelNo1);
+		ExistingDBScript.Instance.ds.UpdateMission (1, 1, unlockedMission);
 		GoogleMobileAdsDemoScript.Instance.Show_I ();
 	}
 
@@ -222,12 +222,12 @@ public class CompletePanel : MonoBehaviour {
 	/// </summary>
 	IEnumerator coinAnim (int coinPlus)
 	{
-		int temp = 0;
+		int shownCoins = 0;
 		while (true) {
 			yield return new WaitForSeconds (0.01f);
-			temp += coinPlus;
-			currentCoinText.text = temp.ToString ();
-			if (temp >= PlayAreaManager.instance.car.totalCoins) {
+			shownCoins += coinPlus;
+			currentCoinText.text = shownCoins.ToString ();
+			if (shownCoins >= PlayAreaManager.instance.car.totalCoins) {
 				currentCoinText.text = PlayAreaManager.instance.car.totalCoins.ToString ();
 				StopCoroutine ("coinAnim");
 			}

@@ -122,12 +122,12 @@ public class FailedPanel : MonoBehaviour
                 PlayerPrefs.SetInt("Mission", PlayerPrefs.GetInt("Mission") + 1);
             }
 
-            int levelNo1 = int.Parse(ExistingDBScript.Instance.GetCompletedMissions(2, 1));
-            if (levelNo1 < 60 && (levelNo1 < PlayerPrefs.GetInt("Mission")))
+            int unlockedMission = int.Parse(ExistingDBScript.Instance.GetCompletedMissions(2, 1));
+            if (unlockedMission < 60 && (unlockedMission < PlayerPrefs.GetInt("Mission")))
             {
-                levelNo1 += 1;
+                unlockedMission += 1;
             }
-            ExistingDBScript.Instance.ds.UpdateMission(1, 1, levelNo1);
+            ExistingDBScript.Instance.ds.UpdateMission(1, 1, unlockedMission);
 
             ExistingDBScript.Instance.totalCoins -= 100;
             ExistingDBScript.Instance.UpdateUserData();

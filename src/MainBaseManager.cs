@@ -33,7 +33,7 @@ public class MainBaseManager : MonoBehaviour
     public string[] moreGamesLink;
 
 
-    private int temp = -1;
+    private int posterIndex = -1;
 
 
 
@@ -72,13 +72,13 @@ public class MainBaseManager : MonoBehaviour
     {
         while (true)
         {
-            temp = temp + 1;
+            posterIndex = posterIndex + 1;
            
             
-            if (temp >= posterTexture.Length)
-                temp = 0;
+            if (posterIndex >= posterTexture.Length)
+                posterIndex = 0;
 
-            posterMaterial.mainTexture = posterTexture[temp];
+            posterMaterial.mainTexture = posterTexture[posterIndex];
             yield return new WaitForSeconds(2);
         }
        
@@ -111,8 +111,8 @@ public class MainBaseManager : MonoBehaviour
 
     public void OpenMoreGameURL()
     {
-        Application.OpenURL(moreGamesLink[temp]);
-        GoogleMobileAdsDemoScript.Instance.LogEvent(posterTexture[temp].name, "OpenLink", "Clicked", 1);
+        Application.OpenURL(moreGamesLink[posterIndex]);
+        GoogleMobileAdsDemoScript.Instance.LogEvent(posterTexture[posterIndex].name, "OpenLink", "Clicked", 1);
     }
    
    

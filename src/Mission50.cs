@@ -39,9 +39,9 @@ public class Mission50 : MonoBehaviour
     private void Awake()
     {
         // Crane objects stay hidden for this mission.
-        foreach (GameObject GO in cranesObj)
+        foreach (GameObject crane in cranesObj)
         {
-            GO.SetActive(false);
+            crane.SetActive(false);
         }
         message = ExistingDBScript.Instance.GetMissionInfo(1, missionNo);
         PlayAreaManager.instance.playMenu.missionTxt.text = message;
@@ -67,8 +67,8 @@ public class Mission50 : MonoBehaviour
         Vector3 pos = PlayAreaManager.instance.car.transform.localPosition;
         pos.z += posFromPlayer;
         pos.y = posYFixed;
-        GameObject go = Instantiate(boss, pos, Quaternion.identity);
-        bossScript = go.GetComponent<Boss>();
+        GameObject bossObject = Instantiate(boss, pos, Quaternion.identity);
+        bossScript = bossObject.GetComponent<Boss>();
         PlayAreaManager.instance.car.boss = bossScript;
         PlayAreaManager.instance.playMenu.targetTxt.text = "Boss :" + bossScript.bossLife.ToString() + "/100";
         // Each player rocket is given lossLifeAmount as its damage value.

@@ -66,8 +66,8 @@ public class Mission60 : MonoBehaviour
         Vector3 bossPos = PlayAreaManager.instance.car.transform.localPosition;
         bossPos.z += posFromPlayer;
         bossPos.y = posYFixed;
-        GameObject g = Instantiate(boss, bossPos, Quaternion.identity);
-        bossScript = g.GetComponent<Boss>();
+        GameObject bossObject = Instantiate(boss, bossPos, Quaternion.identity);
+        bossScript = bossObject.GetComponent<Boss>();
         // The car gets the spawned instance, not the prefab, so hits land on the live boss.
         PlayAreaManager.instance.car.boss = bossScript;
 

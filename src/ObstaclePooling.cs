@@ -33,7 +33,7 @@ public class ObstaclePooling : MonoBehaviour
     private int random = -1;
     public int maxRandom = 9;
     public List<randomNumberList> randomNumberLists = new List<randomNumberList>();
-    private int temp;
+    private int randomIndex;
     private int result;
 
 
@@ -140,8 +140,8 @@ public class ObstaclePooling : MonoBehaviour
     {
         if (randomNumberLists[caseNo].randomNumber.Count > 1)
         {
-            temp = UnityEngine.Random.Range(0, randomNumberLists[caseNo].randomNumber.Count - 1);
-            result = randomNumberLists[caseNo].randomNumber[temp];
+            randomIndex = UnityEngine.Random.Range(0, randomNumberLists[caseNo].randomNumber.Count - 1);
+            result = randomNumberLists[caseNo].randomNumber[randomIndex];
             randomNumberLists[caseNo].randomNumber.Remove(result);
             return this.Obstacle[result];
         }

@@ -29,7 +29,7 @@ public class PlayMenuPanel : MonoBehaviour
 
 	#region minus_power_mineral_adjust
 
-	float temp;
+	float drained;
 	float minusPower;
     public bool isRunningTimer = true;
     public float timerSpeed = 1;
@@ -65,7 +65,7 @@ public class PlayMenuPanel : MonoBehaviour
 
 		yield return new WaitForSeconds (0.5f);
 
-		temp = 0;
+		drained = 0;
 		minusPower = 1f / timer * 0.1f;
 
 
@@ -74,9 +74,9 @@ public class PlayMenuPanel : MonoBehaviour
 				yield return null;
 			} else {
 				yield return new WaitForSeconds (0.1f);
-				temp += minusPower;
+				drained += minusPower;
 				powerUpTimer.fillAmount -= minusPower;
-				if (temp >= 1) {
+				if (drained >= 1) {
 					powerUpTimer.GetComponentInParent<Animation> ().Play ("Close");
 					StopCoroutine ("PowerTimer");
 				}
@@ -106,13 +106,13 @@ public class PlayMenuPanel : MonoBehaviour
 	IEnumerator StartGame ()
 	{
 		yield return new WaitForSeconds (1f);
-		int temp = 3; 
-		numbers.text = temp.ToString ();
+		int count = 3; 
+		numbers.text = count.ToString ();
 
 		numbers.GetComponent<Animation> ().Play ();
 		while (true) {
 			yield return new WaitForSeconds (1.2f);
-			if (temp == 0) {
+			if (count == 0) {
 				PlayAreaManager.gamestart = true;
 				PlayAreaManager.Skidonoff = true;
 				numbers.enabled = false;
@@ -121,12 +121,12 @@ public class PlayMenuPanel : MonoBehaviour
 				StopCoroutine ("StartGame");
 			}
 
-			temp -= 1;
+			count -= 1;
 
-			if (temp == 0) {
+			if (count == 0) {
 				numbers.text = "Go";
 			} else {
-				numbers.text = temp.ToString ();
+				numbers.text = count.ToString ();
 			}
 			numbers.GetComponent<Animation> ().Play ();
 		}

@@ -498,9 +498,9 @@ public class PlayerCar : MonoBehaviour
     {
         PlayAreaManager.instance.solidController._engineSound.Play();
         gameObject.layer = 10;
-        Vector3 temp = transform.localPosition;
-        temp.y = yPosition;
-        transform.localPosition = temp;
+        Vector3 position = transform.localPosition;
+        position.y = yPosition;
+        transform.localPosition = position;
         transform.localEulerAngles = Vector3.zero;
         // Only one clearing loop may run at a time.
         if (!isListCollideRunning)
@@ -529,7 +529,7 @@ public class PlayerCar : MonoBehaviour
     /// </summary>
     IEnumerator ShaderDisable()
     {
-        int temp = 0;
+        int blinks = 0;
         while (true)
         {
             foreach (MeshRenderer mesh in meshRenderers)
@@ -537,13 +537,13 @@ public class PlayerCar : MonoBehaviour
                 mesh.material = transparentMat;
             }
             yield return new WaitForSeconds(0.25f);
-            temp++;
+            blinks++;
             foreach (MeshRenderer mesh in meshRenderers)
             {
                 mesh.material = defaultMat;
             }
             yield return new WaitForSeconds(0.25f);
-            if(temp>=6)
+            if(blinks>=6)
             {
                 StartCoroutine("enableMesh");
                 StopCoroutine("ShaderDisable");
