@@ -34,9 +34,9 @@ public class DailyMission : MonoBehaviour {
 			int tempRandomId = GetRandomChallengeID ();
 			string tempName = ExistingDBScript.Instance.GetDailyMissions (1, tempRandomId);
 			challengeTxt [i].text = tempName;
-			targetMissionValue [i] = int.Parse (ExistingDBScript.Instance.GetDailyMissions (2, tempRandomId).ToString ());
+			targetMissionValue [i] = int.Parse (ExistingDBScript.Instance.GetDailyMissions (2, tempRandomId));
 			completedTxt [i].text = "0/" + targetMissionValue [i];
-			int missionNo = int.Parse (ExistingDBScript.Instance.GetDailyMissions (5, tempRandomId).ToString ());
+			int missionNo = int.Parse (ExistingDBScript.Instance.GetDailyMissions (5, tempRandomId));
 
 				// Even results give coins and odd results give fuel, so each is chosen 50 times
 				// out of 100.
@@ -87,7 +87,7 @@ public class DailyMission : MonoBehaviour {
 		for (int i=1; i<4; i++) {
 			challengeTxt [i - 1].text = ExistingDBScript.Instance.GetSelectedMissions (1, i);
 			targetMissionValue [i - 1] = int.Parse (ExistingDBScript.Instance.GetSelectedMissions (2, i));
-			completedTxt [i - 1].text = int.Parse (ExistingDBScript.Instance.GetSelectedMissions (3, i).ToString ()) + "/" + targetMissionValue [i - 1];
+			completedTxt [i - 1].text = int.Parse (ExistingDBScript.Instance.GetSelectedMissions (3, i)) + "/" + targetMissionValue [i - 1];
 			if (ExistingDBScript.Instance.GetSelectedMissions (4, i).Equals ("0")) {
 				priceTxt [i - 1].text = "+" + ExistingDBScript.Instance.GetSelectedMissions (5, i);
 				priceGold [i - 1].SetActive (true);
@@ -135,7 +135,7 @@ public class DailyMission : MonoBehaviour {
 	public void UpdateChallengeData(){
 		for (int i=1; i<4; i++) {
 			targetMissionValue [i - 1] = int.Parse (ExistingDBScript.Instance.GetSelectedMissions (2, i));
-			completedTxt [i - 1].text = int.Parse (ExistingDBScript.Instance.GetSelectedMissions (3, i).ToString ()) + "/" + targetMissionValue [i - 1];
+			completedTxt [i - 1].text = int.Parse (ExistingDBScript.Instance.GetSelectedMissions (3, i)) + "/" + targetMissionValue [i - 1];
 			if (bool.Parse (ExistingDBScript.Instance.GetSelectedMissions (7, i)).Equals (false)) {
 				achieve = int.Parse (ExistingDBScript.Instance.GetSelectedMissions (3, i));
 				total = int.Parse (ExistingDBScript.Instance.GetSelectedMissions (2, i));

@@ -44,10 +44,10 @@ public class ExistingDBScript : MonoBehaviour
         // The user row has Id 0, the same row UpdateUserData writes.
         userName = GetUserInfo(1, 0);
         // Throws if the column is not a whole number.
-        totalCoins = int.Parse(GetUserInfo(2, 0).ToString());
-        totalGold = int.Parse(GetUserInfo(3, 0).ToString());
-        totalFuelTanks = int.Parse(GetUserInfo(4, 0).ToString());
-        totalSurviveTime = int.Parse(GetUserInfo(5, 0).ToString());
+        totalCoins = int.Parse(GetUserInfo(2, 0));
+        totalGold = int.Parse(GetUserInfo(3, 0));
+        totalFuelTanks = int.Parse(GetUserInfo(4, 0));
+        totalSurviveTime = int.Parse(GetUserInfo(5, 0));
 
         // Pool of challenge ids 1–30.
         for (int i = 1; i <= 30; i++)

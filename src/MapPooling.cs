@@ -15,10 +15,6 @@ public class MapPooling : MonoBehaviour
 
     public float zMove = 1320.62f;
 
-    public MapPooling()
-    {
-    }
-    
     #region Unity Methods
     
     private void Start()

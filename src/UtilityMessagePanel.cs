@@ -13,7 +13,7 @@ public class UtilityMessagePanel : MonoBehaviour
 	public void OpenAlert(string alertMessage)
 	{
 		// The text is set before the panel opens, so the panel never shows a stale message.
-		messageText.text = alertMessage.ToString();
+		messageText.text = alertMessage;
 		MyExtension.Open(this, "Open", true);
 	}
 
