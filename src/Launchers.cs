@@ -9,13 +9,13 @@ public class Launchers : MonoBehaviour
 {
     public GameObject[] rockets;
     public GameObject[] rocketPoints;
-    private int randomPoints;
+    private int pointIndex;
     public float speedRockets = 50;
     public float startWaitTime = 13f;
     public float timeDelayforGenerate = 1f;
     public float timeWaitIndicator = 15;
     public int no_ofGenerate = 1;
-    private GameObject randObject;
+    private GameObject alert;
     private float randomX; 
     public bool isRunning;
     private Queue<GameObject> shownAlerts = new Queue<GameObject>();
@@ -26,13 +26,12 @@ public class Launchers : MonoBehaviour
         while (true)
         {
             isRunning=true;
-            // Points are taken round-robin, not at random, despite the name.
-            randomPoints++;
-            if (randomPoints >= rocketPoints.Length)
+            pointIndex++;
+            if (pointIndex >= rocketPoints.Length)
             {
-                randomPoints = 0;
+                pointIndex = 0;
             }
-            randObject = rocketPoints[randomPoints];
+            alert = rocketPoints[pointIndex];
             
             GeneratePosition();
 
@@ -51,18 +50,18 @@ public class Launchers : MonoBehaviour
     {
         // Integer overload: x is a whole number from -7 to 6.
         randomX = Random.Range(-7, 7);
-        randObject.transform.localPosition=new Vector3(randomX,randObject.transform.localPosition.y,randObject.transform.localPosition.z);
-        randObject.SetActive(true);
-        shownAlerts.Enqueue(randObject);
+        alert.transform.localPosition=new Vector3(randomX,alert.transform.localPosition.y,alert.transform.localPosition.z);
+        alert.SetActive(true);
+        shownAlerts.Enqueue(alert);
         Invoke("Disable_Alert", timeWaitIndicator);
     }
 
     void Disable_Alert()
     {
         // Markers are hidden in the order they were shown, each firing at its own x.
-        randObject = shownAlerts.Dequeue();
-        randomX = randObject.transform.localPosition.x;
-        randObject.SetActive(false);
+        alert = shownAlerts.Dequeue();
+        randomX = alert.transform.localPosition.x;
+        alert.SetActive(false);
         int rand = Random.Range(0, rockets.Length);
         rockets[rand].transform.localPosition = new Vector3(randomX, 0.26f, 10);
         rockets[rand].GetComponent<Rocket>().speed = speedRockets;

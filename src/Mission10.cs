@@ -59,12 +59,12 @@ public class Mission10 : MonoBehaviour
         Vector3 pos = PlayAreaManager.instance.car.transform.localPosition;
         pos.z += posFromPlayer;
         pos.y = posYFixed;
-        GameObject bossPref= Instantiate(boss,pos,Quaternion.identity);
+        GameObject bossObject= Instantiate(boss,pos,Quaternion.identity);
         
         
         
 
-        bossScript = bossPref.GetComponent<Boss>();
+        bossScript = bossObject.GetComponent<Boss>();
         PlayAreaManager.instance.car.boss = bossScript;
         // Boss life is shown on a 0–100 scale, which matches the division by 100f below.
         PlayAreaManager.instance.playMenu.targetTxt.text = "Boss :"+bossScript.bossLife.ToString() + "/100" ;

@@ -58,10 +58,10 @@ public class SelectMission : MonoBehaviour
                 // Mission-info column 2 picks the texture: 0 keeps texture index 1; a value n > 0
                 // uses texture index n+1, so the arrays need at least n+2 entries. For example, 3
                 // gives index 4.
-                int arrow_unlock = int.Parse(ExistingDBScript.Instance.GetMissionInfo(2, i));
-                if (arrow_unlock > 0)
+                int stars = int.Parse(ExistingDBScript.Instance.GetMissionInfo(2, i));
+                if (stars > 0)
                 {
-                    missionImg[i - 1].texture = missionTexHalloween[arrow_unlock + 1];
+                    missionImg[i - 1].texture = missionTexHalloween[stars + 1];
                     popUpText = missionImg[i - 1].GetComponentInChildren<Text>();
                     popUpText.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 1.1f);
                     popUpText.GetComponent<RectTransform>().sizeDelta = new Vector2(35, 35);
@@ -75,10 +75,10 @@ public class SelectMission : MonoBehaviour
                 missionImg[i - 1].texture = missionTexDockyard[1];
                 missionImg[i - 1].GetComponentInChildren<Text>().enabled = true;
 
-                int arrow_unlock = int.Parse(ExistingDBScript.Instance.GetMissionInfo(2, i));
-                if (arrow_unlock > 0)
+                int stars = int.Parse(ExistingDBScript.Instance.GetMissionInfo(2, i));
+                if (stars > 0)
                 {
-                    missionImg[i - 1].texture = missionTexDockyard[arrow_unlock + 1];
+                    missionImg[i - 1].texture = missionTexDockyard[stars + 1];
                     missionImg[i - 1].GetComponentInChildren<Text>().enabled = false;
                 }
             }
